@@ -1,0 +1,16 @@
+public static class Centrador 
+
+{
+	//Función para ajustar objetos
+	public static int CentrarElemento(int  tamContenedor, int tamElemento)
+	{
+		// Integer halves round down: a container of 101 and an element of 50 give 50 - 25 = 25.
+		double vecContenedor = tamContenedor / 2;
+		double vecElemento = tamElemento / 2; 
+		
+		double tamFinal = vecContenedor- vecElemento;
+	
+		return (int)tamFinal;
+	}
+
+}

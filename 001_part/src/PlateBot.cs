@@ -1,0 +1,345 @@
+using Syvevo;
+using UnityEngine;
+
+/// <summary>
+/// One achievement plate for the bottom slot. Textures and rectangles are fixed at construction, so
+/// a plate must be rebuilt to pick up a new quality setting or a new medal tier.
+/// </summary>
+public class PlateBot
+{
+	private Vector2 sizeFullPlate = new Vector2(432f, 200f);
+
+	private GUIStyle _letraPequena;
+
+	private GUIStyle _letraGrande;
+
+	private int tope;
+
+	private int actual;
+
+	private int _left;
+
+	private int _top;
+
+	private float _escala;
+
+	private Logro _logro;
+
+	private Texture2D tPlate;
+
+	private Texture2D tBronze;
+
+	private Texture2D tSilver;
+
+	private Texture2D tGold;
+
+	private Texture2D tPlatinium;
+
+	private Texture2D tDiamond;
+
+	private Texture2D tVerde;
+
+	private Texture2D tRosa;
+
+	private Texture2D tTexto;
+
+	private Texture2D tTextoSolved;
+
+	private GUIStyle gPlate;
+
+	private GUIStyle Chapa;
+
+	private GUIStyle Texto;
+
+	private GUIStyle Texto2;
+
+	private GUIStyle _estiloLetra;
+
+	private GUIStyle Verde;
+
+	private GUIStyle Rosa;
+
+	private Rect posPlate;
+
+	private Rect chapa;
+
+	private Rect texto;
+
+	private Rect texto2;
+
+	private Rect textoFecha;
+
+	private Rect gema;
+
+	private BarraCarga barra;
+
+	private Vector2 posTexto = new Vector2(44f, 37f);
+
+	private Vector2 posTexto2 = new Vector2(44f, 60f);
+
+	private Vector2 sizeTexto2 = new Vector2(132f, 27f);
+
+	private Vector2 posTextoFecha = new Vector2(190f, 60f);
+
+	private Vector2 sizeTextoFecha = new Vector2(100f, 27f);
+
+	private Vector2 sizeTexto = new Vector2(300f, 27f);
+
+	private Vector2 posBarra = new Vector2(44f, 87f);
+
+	private Vector2 sizeChapa = new Vector2(85f, 76f);
+
+	private Vector2 posChapa = new Vector2(304f, 50f);
+
+	private Vector2 posGema = new Vector2(339f, 135f);
+
+	private Vector2 sizeGema = new Vector2(26f, 31f);
+
+	public int Tope
+	{
+		get
+		{
+			return tope;
+		}
+		set
+		{
+			tope = value;
+		}
+	}
+
+	public int Actual
+	{
+		get
+		{
+			return actual;
+		}
+		set
+		{
+			actual = value;
+		}
+	}
+
+	public PlateBot(int top, int tamPlatex, int factor, Logro logro, GUIStyle letraGrande, GUIStyle letraPequena)
+	{
+		int width = tamPlatex;
+		int num = 432;
+		// The plate fills 80% of the given width. Layout constants are in a 432-pixel-wide design
+		// space, so escala = num2 / 432; for example tamPlatex 540 gives num2 432 and escala 1.0.
+		int num2 = (int)((float)tamPlatex * 0.8f);
+		// 0.4629 is the 200/432 height ratio of the design plate, so num3 is one scaled plate
+		// height (200 at escala 1.0).
+		int num3 = (int)((float)num2 * 0.4629f);
+		float escala = (float)num2 / (float)num;
+		// factor counts how many plate heights to skip from the top; factor 1 uses a larger share
+		// of top (0.6 instead of 0.2) as the gap.
+		_top = num3 * factor + (int)((float)top * 0.2f);
+		if (factor == 1)
+		{
+			_top = num3 * factor + (int)((float)top * 0.6f);
+		}
+		_left = Centrador.CentrarElemento(width, num2);
+		_escala = escala;
+		_logro = logro;
+		_letraGrande = letraGrande;
+		_letraPequena = letraPequena;
+		tope = 25;
+		actual = 10;
+		LoadTexturesByQuality();
+		BuildPlate();
+	}
+
+	private void LoadTexturesByQuality()
+	{
+		int @int = PlayerPrefs.GetInt("Calidad");
+		float num = 0f;
+		if (_logro != null)
+		{
+			int condicion = _logro.Condicion;
+			int estado = _logro.Estado;
+			// Condicion of zero gives a float division by zero (Infinity or NaN), not an
+			// exception; Infinity falls through to diamond, while NaN fails every comparison and
+			// also ends in the diamond branch.
+			num = (float)estado / (float)condicion;
+		}
+		tPlate = (Texture2D)Resources.Load("BarraCarga/" + @int + "/plateBot");
+		// Below 15% no medal texture is loaded, so Chapa gets a null texture and the medal slot
+		// draws nothing.
+		if (!(num < 0.15f))
+		{
+			if (num < 0.3f)
+			{
+				tBronze = (Texture2D)Resources.Load("Logros/" + @int + "/bronze");
+			}
+			else if (num < 0.45f)
+			{
+				tSilver = (Texture2D)Resources.Load("Logros/" + @int + "/Silver");
+			}
+			else if (num < 0.7f)
+			{
+				tGold = (Texture2D)Resources.Load("Logros/" + @int + "/Gold");
+			}
+			else if (num < 0.85f)
+			{
+				tPlatinium = (Texture2D)Resources.Load("Logros/" + @int + "/platinium");
+			}
+			else
+			{
+				tDiamond = (Texture2D)Resources.Load("Logros/" + @int + "/diamond");
+			}
+		}
+		tVerde = (Texture2D)Resources.Load("BarraCarga/" + @int + "/Verde");
+		tRosa = (Texture2D)Resources.Load("BarraCarga/" + @int + "/Rosa");
+		// The "g/" or "n/" folder selects the completed or uncompleted set of title images; the
+		// "fs" image exists only for completed achievements.
+		string empty = string.Empty;
+		if (_logro != null && _logro.Completado)
+		{
+			empty = "g/";
+			tTextoSolved = (Texture2D)Resources.Load("TextosLogros/" + empty + @int + "/fs");
+		}
+		else
+		{
+			empty = "n/";
+		}
+		if (_logro != null && _logro.UriImgLogro != null)
+		{
+			tTexto = (Texture2D)Resources.Load("TextosLogros/" + empty + @int + "/" + _logro.UriImgLogro);
+		}
+	}
+
+	private void BuildPlate()
+	{
+		gPlate = new GUIStyle();
+		Texturizar.Do(gPlate, tPlate, null);
+		Chapa = new GUIStyle();
+		Texture2D imgTexture = null;
+		// At most one tier texture is non-null after loading, so the order of these checks only
+		// matters if loading changes.
+		if (tBronze != null)
+		{
+			imgTexture = tBronze;
+		}
+		if (tSilver != null)
+		{
+			imgTexture = tSilver;
+		}
+		if (tGold != null)
+		{
+			imgTexture = tGold;
+		}
+		if (tPlatinium != null)
+		{
+			imgTexture = tPlatinium;
+		}
+		if (tDiamond != null)
+		{
+			imgTexture = tDiamond;
+		}
+		Texturizar.Do(Chapa, imgTexture, null);
+		Verde = new GUIStyle();
+		Texturizar.Do(Verde, tVerde, null);
+		Rosa = new GUIStyle();
+		Texturizar.Do(Rosa, tRosa, null);
+		Texto = new GUIStyle();
+		Texturizar.Do(Texto, tTexto, null);
+		Texto2 = new GUIStyle();
+		Texturizar.Do(Texto2, tTextoSolved, null);
+		// These in-place multiplications run once. A second call to BuildPlate would scale the
+		// already-scaled values again.
+		sizeFullPlate.x *= _escala;
+		sizeFullPlate.y *= _escala;
+		posBarra.x *= _escala;
+		posBarra.y *= _escala;
+		sizeChapa.x *= _escala;
+		sizeChapa.y *= _escala;
+		posChapa.x *= _escala;
+		posChapa.y *= _escala;
+		sizeGema.x *= _escala;
+		sizeGema.y *= _escala;
+		posGema.x *= _escala;
+		posGema.y *= _escala;
+		sizeTexto.x *= _escala;
+		sizeTexto.y *= _escala;
+		posTexto.x *= _escala;
+		posTexto.y *= _escala;
+		sizeTexto2.x *= _escala;
+		sizeTexto2.y *= _escala;
+		posTexto2.x *= _escala;
+		posTexto2.y *= _escala;
+		sizeTextoFecha.x *= _escala;
+		sizeTextoFecha.y *= _escala;
+		posTextoFecha.x *= _escala;
+		posTextoFecha.y *= _escala;
+		barra = new BarraCarga(_left + (int)posBarra.x, _top + (int)posBarra.y, _escala);
+		posPlate = new Rect(_left, _top, sizeFullPlate.x, sizeFullPlate.y);
+		chapa = new Rect((float)_left + posChapa.x, (float)_top + posChapa.y, sizeChapa.x, sizeChapa.y);
+		gema = new Rect((float)_left + posGema.x, (float)_top + posGema.y, sizeGema.x, sizeGema.y);
+		texto = new Rect((float)_left + posTexto.x, (float)_top + posTexto.y, sizeTexto.x, sizeTexto.y);
+		texto2 = new Rect((float)_left + posTexto2.x, (float)_top + posTexto2.y, sizeTexto2.x, sizeTexto2.y);
+		textoFecha = new Rect((float)_left + posTextoFecha.x, (float)_top + posTextoFecha.y, sizeTextoFecha.x, sizeTextoFecha.y);
+	}
+
+	private void InnerDrawPlate()
+	{
+		GUI.Label(texto, string.Empty, Texto);
+		if (_logro.Completado)
+		{
+			GUI.Label(texto2, string.Empty, Texto2);
+			// Screen width above 480 pixels uses the large font for the date.
+			if (Screen.width > 480)
+			{
+				_estiloLetra = _letraGrande;
+			}
+			else
+			{
+				_estiloLetra = _letraPequena;
+			}
+			GUI.Label(textoFecha, _logro.FechaPrimero, _estiloLetra);
+		}
+		if (_logro.HasBarraProgreso)
+		{
+			barra.Tope = _logro.Condicion;
+			barra.Actual = _logro.Estado;
+			barra.DrawBarra();
+		}
+		GUI.Label(chapa, string.Empty, Chapa);
+		// The reward toggle shows only when the achievement is both completed and has a reward;
+		// green means active, pink inactive, and a click flips the state and reports it through
+		// Game.MarcarRecompensaUnica.
+		if (_logro.HasRecompensa && _logro.Completado)
+		{
+			if (_logro.RecompensaActiva)
+			{
+				if (GUI.Button(gema, string.Empty, Verde))
+				{
+					_logro.RecompensaActiva = false;
+					Game.MarcarRecompensaUnica(_logro);
+				}
+			}
+			else if (GUI.Button(gema, string.Empty, Rosa))
+			{
+				_logro.RecompensaActiva = true;
+				Game.MarcarRecompensaUnica(_logro);
+			}
+		}
+	}
+
+	public void DrawPlate()
+	{
+		if (_logro != null)
+		{
+			GUI.Label(posPlate, string.Empty, gPlate);
+			// IDs below 300 always show their details. IDs above 300 show them only once
+			// completed, so they stay hidden as an empty plate until then. ID exactly 300 never
+			// shows details.
+			if (_logro.IDLogro < 300)
+			{
+				InnerDrawPlate();
+			}
+			else if (_logro.Completado && _logro.IDLogro > 300)
+			{
+				InnerDrawPlate();
+			}
+		}
+	}
+}
