@@ -49,7 +49,7 @@ namespace Syvevo
             set { _readOk = value; }
         }
 
-        private Random rnd;
+        [NonSerialized] private Random rnd;
 
 
 		public ListaChampions()

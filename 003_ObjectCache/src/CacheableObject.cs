@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 namespace ObjectCache
 {
     [Serializable]
-    internal class CacheableObject : ICacheableObject
+    internal class CacheableObject : ICacheableObject, ISerializable
     {
         private readonly long _index;
         private object _info;
