@@ -511,7 +511,7 @@ public static class Game {
     {
         List<int> score = _gameState.Unlocked;
         _gameState.AvailableLoading = _listadoChampions.AvailableForClasicMode(_gameState.UnlockedPortrait, score);
-        List<int> newscore = _listadoChampions.OneMoreLoading(score, _gameState.AvailableLoading);
+        List<int> newscore = _listadoChampions.TwoMoreLoading(score, _gameState.AvailableLoading);
 
         _gameState.Unlocked = newscore;
         _gameState.NumUnlocked = newscore.Count;
@@ -521,7 +521,7 @@ public static class Game {
     {
         List<int> score = _gameState.Unlocked;
         _gameState.AvailableLoading = _listadoChampions.AvailableForClasicMode(_gameState.UnlockedPortrait, score);
-        List<int> newscore = _listadoChampions.OneMoreLoading(score, _gameState.AvailableLoading);
+        List<int> newscore = _listadoChampions.FiveMoreLoading(score, _gameState.AvailableLoading);
 
         _gameState.Unlocked = newscore;
         _gameState.NumUnlocked = newscore.Count;

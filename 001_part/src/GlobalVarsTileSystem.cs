@@ -31,6 +31,7 @@ public class GlobalVarsTileSystem : MonoBehaviour {
 				if (instance == null) {
 					GameObject go = new GameObject ("[GlobalVars]");
 					instance = go.AddComponent<GlobalVarsTileSystem> ();
+					DontDestroyOnLoad (instance);
 					instance.EnsureGlobalVars ();
 				}
 			}

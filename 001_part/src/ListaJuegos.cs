@@ -1,6 +1,4 @@
 using UnityEngine;
-using Game;
-using AScripts;
 
 public class ListaJuegos : MonoBehaviour {
 	public AudioSource PistaContinua;
@@ -274,13 +272,13 @@ public class ListaJuegos : MonoBehaviour {
 	/// touched. After a tap it disappears on the next GUI pass.
 	/// </summary>
 	private void DrawAnnie(){
-		if(!GameState.ChallengeSevenPoints){
+		if(!Game.GameState.ChallengeSevenPoints){
 			if(_showAnnie){				
-				if(!GameState.TouchPointThree){					
+				if(!Game.GameState.TouchPointThree){					
 					if(GUI.Button(_rectAnnie,string.Empty,Annie))	
 					{
 						this.PlayAdelante();
-						GameState.TouchPointThree = true;
+						Game.GameState.TouchPointThree = true;
 						CheckChallenge ();
 					}
 				}
@@ -294,15 +292,15 @@ public class ListaJuegos : MonoBehaviour {
 	/// </summary>
 	private void CheckChallenge (){
 		bool condition1 = false;
-		condition1  = GameState.TouchPointOne && GameState.TouchPointTwo;
-		condition1 &= (GameState.TouchPointThree && GameState.TouchPointQuad);
-		condition1 &= (GameState.TouchPointFive && GameState.TouchPointSix);
-		condition1 &= GameState.TouchPointSeven;
+		condition1  = Game.GameState.TouchPointOne && Game.GameState.TouchPointTwo;
+		condition1 &= (Game.GameState.TouchPointThree && Game.GameState.TouchPointQuad);
+		condition1 &= (Game.GameState.TouchPointFive && Game.GameState.TouchPointSix);
+		condition1 &= Game.GameState.TouchPointSeven;
 		
 
 		if (condition1) {
-			GameState.ChallengeSevenPoints = true;
-			GameState.UpdateStatusChallenge ();
+			Game.GameState.ChallengeSevenPoints = true;
+			Game.UpdateStatusChallenge ();
 			Peticiones.ChallengeCompleted = true;
 		}
 
@@ -318,8 +316,8 @@ public class ListaJuegos : MonoBehaviour {
 		this.BuildFondo ();
 		this.BuildTextos ();
 		this.BuildAnnie ();
-		GameState.PistaContinua = this.PistaContinua;
-		GameState.PlayMusic ();
+		Game.PistaContinua = this.PistaContinua;
+		Game.PlayMusic ();
 	}
 	/// <summary>
 	/// Skipped until textures have loaded, so no style is drawn without its images.

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-using Game;
 using ObjectCache;
-using rMath.Owo13;
 using System;
 
 [System.Serializable]

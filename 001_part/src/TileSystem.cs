@@ -1583,10 +1583,7 @@ public class TileSystem : MonoBehaviour
                 yield break;
             }
             ig = _cacheImagenes.GetInfo(ig) as ImagenGame;
-            // This branch runs only when the cached entry has no data. Any other cache hit falls
-            // through without setting the texture or _hasLoaded, so the round never becomes
-            // playable.
-            if (ig != null && ig.GetInfo() == null)
+            if (ig != null && ig.GetInfo() != null)
             {
                 textura.LoadImage((byte[])ig.GetInfo());
                 string url = champion.UrlLoadScreen;
