@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using System.Threading;
+using Syvevo;
 
 namespace Tests
 {
@@ -85,6 +88,66 @@ namespace Tests
             int inicio = salida.LastIndexOf("screen: scene", StringComparison.Ordinal);
             int fin = salida.IndexOf("end screen", inicio, StringComparison.Ordinal);
             return salida.Substring(inicio, fin - inicio);
+        }
+
+        /// <summary>Whether the screen shows a button drawn with that texture (the last part of its path).</summary>
+        public static bool Boton(string pantalla, string textura)
+        {
+            return Regex.IsMatch(pantalla, @"^Button \S+ \S*/" + Regex.Escape(textura) + @"( ""[^""]*"")?( visible=\S+)?$", RegexOptions.Multiline);
+        }
+
+        /// <summary>The objects with a collider on the screen: name, tag and the centre of their rect.</summary>
+        public static List<(string Nombre, string Tag, int X, int Y)> Colliders(string pantalla)
+        {
+            List<(string, string, int, int)> lista = new List<(string, string, int, int)>();
+            foreach (Match m in Regex.Matches(pantalla, @"^collider (\S+) tag=(\S+) (-?\d+),(-?\d+),(\d+),(\d+)", RegexOptions.Multiline))
+            {
+                int x = int.Parse(m.Groups[3].Value), y = int.Parse(m.Groups[4].Value);
+                lista.Add((m.Groups[1].Value, m.Groups[2].Value, x + int.Parse(m.Groups[5].Value) / 2, y + int.Parse(m.Groups[6].Value) / 2));
+            }
+            return lista;
+        }
+
+        /// <summary>Changes the player's save (blahNew.sstf) of a data folder through the game's own save code.</summary>
+        public static GameState Partida(string data, Action<GameState> cambio = null)
+        {
+            FileInfo fichero = new FileInfo(Path.Combine(data, "blahNew.sstf"));
+            GameState estado = new GameState(1);
+            estado.CargarFicheroCifrado(fichero);
+            if (cambio != null)
+            {
+                cambio(estado);
+                estado.GuardarFicheroCifrado(fichero);
+            }
+            return estado;
+        }
+
+        /// <summary>Changes the achievements save (user.sstf) of a data folder.</summary>
+        public static Logroneitor Logros(string data, Action<Logroneitor> cambio = null)
+        {
+            FileInfo fichero = new FileInfo(Path.Combine(data, "user.sstf"));
+            Logroneitor logros = new Logroneitor();
+            logros.CargarFicheroCifrado(fichero);
+            if (cambio != null)
+            {
+                cambio(logros);
+                logros.GuardarFicheroCifrado(fichero);
+            }
+            return logros;
+        }
+
+        /// <summary>The character list saved in a data folder (championsNew.sstf).</summary>
+        public static ListaChampions Champions(string data, Action<ListaChampions> cambio = null)
+        {
+            FileInfo fichero = new FileInfo(Path.Combine(data, "championsNew.sstf"));
+            ListaChampions lista = new ListaChampions();
+            lista.CargarFicheroCifrado(fichero);
+            if (cambio != null)
+            {
+                cambio(lista);
+                lista.GuardarFicheroCifrado(fichero);
+            }
+            return lista;
         }
     }
 }

@@ -1,5 +1,4 @@
 using System.IO;
-using Syvevo;
 using Xunit;
 
 namespace Tests
@@ -14,17 +13,15 @@ namespace Tests
 
             Assert.Contains("Loaded scene Inicio", salida);
             string splash = Host.Pantalla(salida.Substring(0, salida.IndexOf("> click")));
-            Assert.Contains("MenuInicial/1/BotonPlay", splash);
-            Assert.Contains("MenuInicial/1/BotonGames", splash);
+            Assert.True(Host.Boton(splash, "BotonPlay"));
+            Assert.True(Host.Boton(splash, "BotonGames"));
             string inicio = Host.Pantalla(salida);
             foreach (string boton in new[] { "botonstart", "botonChampionsUnlock", "achievements", "back" })
-                Assert.Contains("MenuInicial/1/" + boton + "\n", inicio);
+                Assert.True(Host.Boton(inicio, boton), boton);
 
             Assert.True(File.Exists(Path.Combine(data, "championsNew.sstf")));
             Assert.True(File.Exists(Path.Combine(data, "user.sstf")));
-            GameState estado = new GameState(1);
-            estado.CargarFicheroCifrado(new FileInfo(Path.Combine(data, "blahNew.sstf")));
-            Assert.Equal(40, estado.UnlockedPortrait.Count);
+            Assert.Equal(40, Host.Partida(data).UnlockedPortrait.Count);
         }
     }
 }
