@@ -40,9 +40,8 @@ public static class TyleSystemInput
         if (_sonido == 0)
         {
             SonidoAdelante = tilesSystem.SonidoAdelante;
-            // The clip loads from Resources once and is set on the source only then; later calls
-            // reuse the source already set.
-            if (_sonidoAdelante == null)
+            // Each scene brings a new source, so the clip is set on it the first time it plays.
+            if (SonidoAdelante.clip == null)
             {
                 _sonidoAdelante = (AudioClip)Resources.Load("Sonidos/Adelante");
                 SonidoAdelante.clip = _sonidoAdelante;
