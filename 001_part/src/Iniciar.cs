@@ -1306,8 +1306,11 @@ public class Iniciar : MonoBehaviour {
 		rectGrupoBotones.height = rectGrupoBotones.height + 10;
 		if(rectGrupoBotones.height > sizeFinalMenu){
 			rectGrupoBotones.height = sizeFinalMenu;
-			// CancelInvoke stops every invoke on this component, not only this one.
+			// CancelInvoke stops every invoke on this component, not only this one, so a challenge
+			// banner still sliding is started again.
 			CancelInvoke();
+			if(moviendoChallenge)
+				InvokeRepeating("EjecutarMoviemientoAchivement",0,0.01f);
 		}
 	}
 	//------------Replegado del menu--------
