@@ -26,11 +26,16 @@ namespace UnityEngine
         float TanHalf => (float)Math.Tan(fieldOfView * Math.PI / 360.0);
         static float Aspect => (float)Screen.width / Screen.height;
 
-        /// <summary>From the camera's position through the screen point (bottom-left origin).</summary>
+        /// <summary>Unity's default near clip plane distance.</summary>
+        const float NearClipPlane = 0.3f;
+
+        /// <summary>Through the screen point (bottom-left origin), starting on the near clip plane as
+        /// Unity's ray does, not at the camera's position.</summary>
         public Ray ScreenPointToRay(Vector3 position)
         {
             var local = new Vector3((2 * position.x / Screen.width - 1) * TanHalf * Aspect, (2 * position.y / Screen.height - 1) * TanHalf, 1);
-            return new Ray(transform.position, Quaternion.Rotate(transform.rotation, local));
+            Vector3 direction = Quaternion.Rotate(transform.rotation, local);
+            return new Ray(transform.position + Vector3.Mul(direction, NearClipPlane), direction);
         }
 
         /// <summary>For the host: screen point (bottom-left origin) of a world point; z is its depth in
