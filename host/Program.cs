@@ -204,7 +204,8 @@ static class Program
             Console.WriteLine(line);
         }
         foreach (ColliderView v in Engine.Colliders())
-            if (v.Visible) Console.WriteLine("collider " + v.Name + " tag=" + v.Tag + " " + Format(v.ScreenRect));
+            if (v.Visible) Console.WriteLine("collider " + v.Name + " tag=" + v.Tag + " " + Format(v.ScreenRect)
+                + (v.GameObject.renderer?.material.mainTexture is Texture t ? " " + (string.IsNullOrEmpty(t.name) ? "-" : t.name) : ""));
         Console.WriteLine("end screen");
     }
 
