@@ -752,9 +752,7 @@ public class Champions : MonoBehaviour{
 			animandoCamera = false;
 			ajusteX = false;
 			ajusteZ = false;
-			// CancelInvoke without a name also cancels any zoom InvokeRepeating running at the
-			// same time.
-			CancelInvoke();
+			CancelInvoke("MoverCamara");
 		}
 	}
 	

@@ -226,6 +226,9 @@ namespace UnityEngine
 
         public void CancelInvoke() => Engine.CancelInvokes(this);
 
+        /// <summary>Cancels only this component's InvokeRepeating calls of that method.</summary>
+        public void CancelInvoke(string methodName) => Engine.CancelInvokes(this, methodName);
+
         public static void print(object message) => Debug.Log(message);
     }
 
