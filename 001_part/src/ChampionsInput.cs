@@ -110,9 +110,9 @@ public static class ChampionsInput
                                 GlobalVarsChampionSystem.Instance.ZoomCamara = true;
 							 }
                         }
-                        // A press on a rectangular tile starts the carousel drag and keeps the
-                        // press point for direction.
-                        if (hit.collider.gameObject.tag == "TileRectangular")
+                        // A press on a rectangular tile starts the carousel drag, when there is a
+                        // next card to bring forward, and keeps the press point for direction.
+                        if (hit.collider.gameObject.tag == "TileRectangular" && GlobalVarsChampionSystem.Instance.ListadoChamps.Count > 1)
                         {
                             primerClick = true;
                             inicio = e.mousePosition;
