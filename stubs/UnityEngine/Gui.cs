@@ -120,12 +120,47 @@ namespace UnityEngine
 
         public static void EndGroup() => Pop();
 
-        /// <summary>Contents are drawn at position - scrollPosition - viewRect.position; the scroll
-        /// position is returned unchanged.</summary>
+        /// <summary>Contents are drawn at position - scrollPosition - viewRect.position. As in Unity, a
+        /// horizontal scrollbar (15 px high, the default skin's) runs along the bottom when
+        /// alwaysShowHorizontal is set or the view is wider than position, and it alone changes the
+        /// scroll position (no vertical bar: the game needs none).</summary>
         public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical)
         {
-            Push(ToScreen(position), new Vector2(-scrollPosition.x - viewRect.x, -scrollPosition.y - viewRect.y));
+            Rect area = ToScreen(position);
+            if (alwaysShowHorizontal || viewRect.width > position.width)
+            {
+                area.height -= 15;
+                Rect bar = Record(GuiKind.Scrollbar, new Rect(position.x, position.y + position.height - 15, position.width, 15), null, null);
+                scrollPosition.x = HorizontalScrollbar(bar, scrollPosition.x, System.Math.Min(position.width, viewRect.width), viewRect.width);
+            }
+            Push(area, new Vector2(-scrollPosition.x - viewRect.x, -scrollPosition.y - viewRect.y));
             return scrollPosition;
+        }
+
+        static bool draggingThumb;
+        static float dragFromX, dragFromValue;
+
+        /// <summary>Unity's scrollbar: a press on the thumb drags it, a press on the bar beside it
+        /// pages by 0.9 of the visible size towards the press; the value stays in 0..total-size.</summary>
+        static float HorizontalScrollbar(Rect bar, float value, float size, float total)
+        {
+            Event e = Event.frame;
+            float thumbX = bar.x + value / total * bar.width, thumbWidth = size / total * bar.width;
+            if (e.type == EventType.MouseDown && bar.Contains(e.mousePosition) && clip.Contains(e.mousePosition))
+            {
+                e.type = EventType.Used;
+                draggingThumb = e.mousePosition.x >= thumbX && e.mousePosition.x < thumbX + thumbWidth;
+                (dragFromX, dragFromValue) = (e.mousePosition.x, value);
+                if (!draggingThumb) value += (e.mousePosition.x > thumbX + thumbWidth ? 0.9f : -0.9f) * size;
+            }
+            else if (e.type == EventType.MouseDrag && draggingThumb)
+            {
+                e.type = EventType.Used;
+                value = dragFromValue + (e.mousePosition.x - dragFromX) * total / bar.width;
+            }
+            else if (e.type == EventType.MouseUp)
+                draggingThumb = false;
+            return System.Math.Clamp(value, 0, System.Math.Max(0, total - size));
         }
 
         public static void EndScrollView() => Pop();
