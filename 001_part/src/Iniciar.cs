@@ -1206,8 +1206,8 @@ public class Iniciar : MonoBehaviour {
 	//-------------Dibuja algo unlocked------------------
 	void DrawAlgoUnlocked(){
 		if(Peticiones.ChallengeCompleted){
-			// Called every OnGUI while the flag is set. The moviendoChallenge guard ensures only
-			// one repeating invoke starts.
+			// Called every OnGUI while the flag is set. The IsInvoking guard keeps one repeating
+			// invoke, and starts it again when a menu or help animation's CancelInvoke stopped it.
 			PreEjecutarMoviemientoAchivement();
 			GUI.Button(_algoUnlocked,string.Empty,AlgoUnlocked);
 		}
@@ -1249,7 +1249,7 @@ public class Iniciar : MonoBehaviour {
 
 	#region Movimientos
 	void PreEjecutarMoviemientoAchivement(){
-		if(!moviendoChallenge){
+		if(!IsInvoking("EjecutarMoviemientoAchivement")){
 			moviendoChallenge = true;
 			InvokeRepeating("EjecutarMoviemientoAchivement",0,0.01f);
 		}

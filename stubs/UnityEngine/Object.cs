@@ -226,6 +226,9 @@ namespace UnityEngine
 
         public void CancelInvoke() => Engine.CancelInvokes(this);
 
+        /// <summary>Whether an invoke of that method is pending on this component.</summary>
+        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
+
         public static void print(object message) => Debug.Log(message);
     }
 
