@@ -171,8 +171,9 @@ static class Program
         while (Engine.InputPending && !Engine.QuitRequested) Engine.RunFrame();
     }
 
-    /// <summary>Clicks the centre of the visible part of the k-th button drawn in the last frame whose
-    /// texture is name or ends in "/" + name.</summary>
+    /// <summary>Clicks the visible part of the k-th button drawn in the last frame whose texture is
+    /// name or ends in "/" + name: its centre, or else the first point of a grid over it that no
+    /// button drawn before it covers, since that earlier button would take the click.</summary>
     static void ClickButton(string name, int k)
     {
         List<GuiControl> buttons = Engine.Controls
@@ -183,8 +184,13 @@ static class Program
             Console.WriteLine("no button " + name);
             return;
         }
-        Rect r = buttons[k - 1].Visible;
-        Deliver(() => Engine.Click(r.x + r.width / 2, r.y + r.height / 2));
+        GuiControl button = buttons[k - 1];
+        List<Rect> earlier = Engine.Controls.TakeWhile(c => !ReferenceEquals(c, button)).Where(c => c.Kind == GuiKind.Button).Select(c => c.Visible).ToList();
+        Rect r = button.Visible;
+        float[] steps = { 0.5f, 0.25f, 0.75f, 0.1f, 0.9f };
+        Vector2 point = steps.SelectMany(fy => steps.Select(fx => new Vector2(r.x + r.width * fx, r.y + r.height * fy)))
+            .FirstOrDefault(p => !earlier.Any(e => e.Contains(p)), r.center);
+        Deliver(() => Engine.Click(point.x, point.y));
     }
 
     static bool Matches(string texture, string name)

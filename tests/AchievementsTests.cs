@@ -128,6 +128,16 @@ namespace Tests
         }
 
         [Fact]
+        public void AnArrowPressedWhileThePlaquesUnfoldLandsItsPage()
+        {
+            string salida = Host.Run(Partida(false), Menu + "click games; frames 140; click --; frames 600; screen");
+            string pantalla = Host.Pantalla(salida);
+
+            Assert.Equal(new[] { "maestroClasico", "arenaDelTiempo", "masRapido" }, Titulos(pantalla));
+            Assert.Contains("Label 68,196,345,160 BarraCarga/1/plateTop\n", pantalla);
+        }
+
+        [Fact]
         public void PlaquesShowTitleMedalBarAndDateByProgressAndHiddenChallengesStayBlank()
         {
             string salida = Host.Run(Partida(true), MenuAlInstante + "click games; frames 2; screen; click --; frames 2; screen; click back; frames 2; "

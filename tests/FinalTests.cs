@@ -91,6 +91,26 @@ namespace Tests
         }
 
         [Fact]
+        public void GoldPortraitGameUnlocksAllThreePortraitsLeft()
+        {
+            string data = Juego.Carpeta();
+            ListaChampions lista = Host.Champions(data);
+            List<int> retratos = Enumerable.Range(0, lista.ChampionsOriginal.Count - 3).Select(i => ((Champion)lista.ChampionsOriginal[i]).IdChampion).ToList();
+            Host.Partida(data, e =>
+            {
+                e.UnlockedPortrait = retratos;
+                e.NumUnlockedPortrait = retratos.Count;
+                e.AvailablePortrait = lista.FillAvailablePortraits(retratos);
+            });
+            string final = Juego.Pantallas(Host.Run(data, Juego.Retrato("easy") + Juego.Rondas(1, 1, 1, 1, 1)))[5];
+
+            Assert.Contains("Logros/1/gold", final);
+            GameState estado = Host.Partida(data);
+            Assert.Equal(lista.ChampionsOriginal.Count, estado.NumUnlockedPortrait);
+            Assert.Empty(estado.AvailablePortrait);
+        }
+
+        [Fact]
         public void ZeroScoreShowsTheEmptyPictureAndRecordsNothing()
         {
             string data = Host.NuevaCarpeta();

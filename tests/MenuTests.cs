@@ -133,6 +133,18 @@ namespace Tests
         }
 
         [Fact]
+        public void HelpTappedWhileThePageUnfoldsLandsAndTheMenuStillOpens()
+        {
+            string salida = Host.Run(Host.NuevaCarpeta(),
+                "frames 50; click BotonPlay; frames 3; click help; frames 200; screen; click BotonCloseHelp; frames 80; click botonstart; frames 80; screen");
+            List<string> p = Pantallas(salida);
+
+            Assert.Contains("Button 72,80,302,499 Ayuda/1/ayuda0\n", p[0]);
+            Pagina(p[1], "portraitMode");
+            Assert.Contains("Ayuda/1/ayuda0 hidden", p[1]);
+        }
+
+        [Fact]
         public void GamesListOpensEachStoreAndClosesToTheMenu()
         {
             string salida = Host.Run(Host.NuevaCarpeta(), "frames 50; click BotonGames; frames 2; click sss; click sqsc; click sqm; click sqk; click sqe; click close; frames 2");

@@ -65,9 +65,9 @@ namespace Tests
     public class PortraitTests
     {
         [Fact]
-        public void RoundStartsWithTheTargetFromTheUnlockedPortraitsAndTwoOriginals()
+        public void RoundStartsWithTheTargetAndTwoOtherNamesFromTheUnlockedPortraits()
         {
-            // Unlocked: the last ten originals by name; the other names come from the first ten.
+            // Unlocked: the last ten originals by name.
             string data = Juego.Carpeta();
             ListaChampions lista = Host.Champions(data);
             List<Champion> originales = Enumerable.Range(0, lista.ChampionsOriginal.Count).Select(i => (Champion)lista.ChampionsOriginal[i]).ToList();
@@ -83,8 +83,9 @@ namespace Tests
 
             List<(string Nombre, int Y)> nombres = Juego.Nombres(pantallas[0]);
             Assert.Equal(3, nombres.Count);
-            Assert.Contains(nombres[0].Nombre, originales.Skip(originales.Count - 10).Select(c => c.NombreChampion));
-            Assert.All(nombres.Skip(1), n => Assert.Contains(n.Nombre, originales.Take(10).Select(c => c.NombreChampion)));
+            List<string> desbloqueados = originales.Skip(originales.Count - 10).Select(c => c.NombreChampion).ToList();
+            Assert.Contains(nombres[0].Nombre, desbloqueados);
+            Assert.All(nombres.Skip(1), n => Assert.Contains(n.Nombre, desbloqueados.Where(d => d != nombres[0].Nombre)));
             Assert.Equal(new[] { 480, 560, 640 }, nombres.Select(n => n.Y).OrderBy(y => y));
             // One cover tile over the portrait.
             Assert.Equal(new[] { "Mosaico:0,0", "Teemo" }, Host.Colliders(pantallas[0]).Where(c => c.Tag == "TileCuadrado").Select(c => c.Nombre));

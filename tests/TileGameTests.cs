@@ -177,7 +177,8 @@ namespace Tests
             string data = Carpeta();
             // With animation off a removed tile is destroyed at once rather than turned over.
             string salida = Host.Run(data, Ajuste("animacionOn") + Jugar("time", "hard") + "; frames 10; screen; " + Toque
-                + "; screen; click solve; frames 30; screen; frames 10; screen; click cancel; frames 40; screen; frames 820; screen");
+                + "; screen; click solve; frames 30; screen; frames 10; screen; click cancel; frames 40; screen; frames 820; screen; "
+                + "click solve; frames 30; click cancel; frames 120; screen");
             List<string> p = Pantallas(salida);
             List<int> puntos = p.Select(s => Numeros(s)[1]).ToList();
 
@@ -195,6 +196,9 @@ namespace Tests
             Assert.Equal(100, puntos[5]);
             Assert.InRange(Fichas(p[5]).Count, 0, 1);
             Assert.Equal(0, Numeros(p[5])[0]);
+            // Solve and Cancel there leave it stopped.
+            Assert.Equal(100, puntos[6]);
+            Assert.Equal(Fichas(p[5]), Fichas(p[6]));
         }
 
         [Fact]

@@ -859,7 +859,7 @@ public class Achievements : MonoBehaviour
         }
 
         if (_finAbajo && _finArriba)
-            CancelInvoke();
+            CancelInvoke("EjecutarDesplegado");
     }
 
     // === SOBRE EL REPLEGADO ==
@@ -914,9 +914,7 @@ public class Achievements : MonoBehaviour
             // change.
             SwapearBooleanos();
 
-            // CancelInvoke must come before PreEjecutarDesplegado. If the order were reversed, the
-            // new opening invoke would be cancelled along with this one.
-            CancelInvoke();
+            CancelInvoke("EjecutarReplegado");
 
             PreEjecutarDesplegado();
         }
@@ -956,7 +954,7 @@ public class Achievements : MonoBehaviour
             SwapearBooleanos();
             SwapPlates();
 
-            CancelInvoke();
+            CancelInvoke("EjecutarEntradaIzquierda");
         }
 
     }
@@ -992,7 +990,7 @@ public class Achievements : MonoBehaviour
             SwapearBooleanos();
             SwapPlates();
 
-            CancelInvoke();
+            CancelInvoke("EjecutarEntradaDerecha");
         }
 
     }

@@ -441,8 +441,8 @@ public static class Game {
     }
     public static Champion GiveMeOther()
     {
-        // Checks only the short history, records nothing, and uses the position directly in
-        // ChampionsOriginal without going through UnlockedPortrait.
+        // Checks only the short history and records nothing. Like GiveMeOnePortrait, it goes
+        // through UnlockedPortrait.
         int puntero;
         //Obtenemos el tamaño del array actual
 
@@ -455,7 +455,7 @@ public static class Game {
         }
 
 
-        return _listadoChampions.ChampionsOriginal[puntero] as Champion;
+        return _listadoChampions.Champions[_gameState.UnlockedPortrait[puntero]] as Champion;
     }
     public static void UnlockOnePortrait()
     {

@@ -1206,8 +1206,8 @@ public class Iniciar : MonoBehaviour {
 	//-------------Dibuja algo unlocked------------------
 	void DrawAlgoUnlocked(){
 		if(Peticiones.ChallengeCompleted){
-			// Called every OnGUI while the flag is set. The IsInvoking guard keeps one repeating
-			// invoke, and starts it again when a menu or help animation's CancelInvoke stopped it.
+			// Called every OnGUI while the flag is set. The moviendoChallenge guard ensures only
+			// one repeating invoke starts.
 			PreEjecutarMoviemientoAchivement();
 			GUI.Button(_algoUnlocked,string.Empty,AlgoUnlocked);
 		}
@@ -1249,7 +1249,7 @@ public class Iniciar : MonoBehaviour {
 
 	#region Movimientos
 	void PreEjecutarMoviemientoAchivement(){
-		if(!IsInvoking("EjecutarMoviemientoAchivement")){
+		if(!moviendoChallenge){
 			moviendoChallenge = true;
 			InvokeRepeating("EjecutarMoviemientoAchivement",0,0.01f);
 		}
@@ -1285,9 +1285,7 @@ public class Iniciar : MonoBehaviour {
 			_algoUnlocked.x = _sizeFinalUnlock;
 			moviendoChallenge = false;
 			Peticiones.ChallengeCompleted = false;
-			// CancelInvoke with no arguments stops every repeating invoke on this component,
-			// including any menu or help animation still running.
-			CancelInvoke();
+			CancelInvoke("EjecutarMoviemientoAchivement");
 		}
 	}
 
@@ -1306,8 +1304,9 @@ public class Iniciar : MonoBehaviour {
 		rectGrupoBotones.height = rectGrupoBotones.height + 10;
 		if(rectGrupoBotones.height > sizeFinalMenu){
 			rectGrupoBotones.height = sizeFinalMenu;
-			// CancelInvoke stops every invoke on this component, not only this one.
-			CancelInvoke();
+			// Start's repeat of PreEjecutarDesplegado is stopped here too.
+			CancelInvoke("PreEjecutarDesplegado");
+			CancelInvoke("EjecutarDesplegado");
 		}
 	}
 	//------------Replegado del menu--------
@@ -1328,8 +1327,7 @@ public class Iniciar : MonoBehaviour {
 			// The swap must happen while the height is 0, before unfolding, so the new page is
 			// never shown half-folded.
 			SwapearBooleanos();
-			CancelInvoke();
-			// CancelInvoke comes before the new unfold starts, so it does not cancel the unfold.
+			CancelInvoke("EjecutarReplegado");
 			PreEjecutarDesplegado();
 		}
 
@@ -1351,7 +1349,7 @@ public class Iniciar : MonoBehaviour {
 		if(posicionGrupoAyuda.y < posicionGrupoy){
 			posicionGrupoAyuda.y = posicionGrupoy;
 			moviendoAyuda = false;
-			CancelInvoke();
+			CancelInvoke("EjecutarDesplegadoAyuda");
 		}
 	}
 
@@ -1371,7 +1369,7 @@ public class Iniciar : MonoBehaviour {
 		if(posicionGrupoAyuda.y > Screen.height){
 			posicionGrupoAyuda.y = Screen.height + 1;
 			moviendoAyuda = false;
-			CancelInvoke();
+			CancelInvoke("EjecutarReplegadoAyuda");
 		}
 	}
 

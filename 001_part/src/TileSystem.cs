@@ -573,9 +573,10 @@ public class TileSystem : MonoBehaviour
         }
         MarcadorArriba marcadorTimer = (Camera.main.gameObject.GetComponent(typeof(MarcadorArriba)) as MarcadorArriba);
         int timer = marcadorTimer.Puntuacion;
-        if (timer > 0){
+        if (timer > 100){
             // In steps of 2 or 5 from 4000, the timer still lands on every multiple of 100. This
-            // includes 0, but the timer > 0 check stops removal there.
+            // includes 100, where the clock stops; the timer > 100 check keeps it there when a
+            // cancelled Solve starts it again.
             if(timer%100 == 0)
             {
                 DestroyFichaAleatoria(dificultad);

@@ -270,7 +270,7 @@ namespace Syvevo
 			{
 				while(i<5)
 				{
-					if(retorno.Count+i>_championsOriginal.Count )
+					if(available.Count==0)
 						break;
 
 					index  = rnd.Next(available.Count);

@@ -229,9 +229,6 @@ namespace UnityEngine
         /// <summary>Cancels only this component's InvokeRepeating calls of that method.</summary>
         public void CancelInvoke(string methodName) => Engine.CancelInvokes(this, methodName);
 
-        /// <summary>Whether an invoke of that method is pending on this component.</summary>
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
-
         public static void print(object message) => Debug.Log(message);
     }
 
