@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Threading.Tasks;
 using ObjectCache;
 using Syvevo;
 using Xunit;
@@ -57,6 +58,20 @@ namespace Tests
             Assert.Equal(new List<int> { 1, 2, 3 }, lista.SincronizarLista(new List<int> { 1, 2 }, new List<int> { 2, 3 }));
             // The portrait of original 0 opens its card and its skin's; cards already held are left out.
             Assert.Equal(new List<int> { 500 }, SinOrden(lista.AvailableForClasicMode(new List<int> { 100 }, new List<int> { 100 })));
+        }
+
+        [Fact]
+        public void FillCuarentaPortraitsWithFewerOriginalsOrOtherKeysEnds()
+        {
+            ListaChampions otrasClaves = new ListaChampions();
+            for (int id = 1; id <= 41; id++) otrasClaves.Champions.Add(id, new Champion { IdChampion = id, Original = id, SkinOriginal = true });
+            otrasClaves.FillOriginales();
+
+            Task<List<int>[]> tarea = Task.Run(() => new[] { SavesTests.Lista(3).FillCuarentaPortraits(), new ListaChampions().FillCuarentaPortraits(), otrasClaves.FillCuarentaPortraits() });
+            Assert.True(tarea.Wait(10000));
+            Assert.Equal(new List<int> { 100, 101, 102 }, SinOrden(tarea.Result[0]));
+            Assert.Empty(tarea.Result[1]);
+            Assert.Equal(40, new HashSet<int>(tarea.Result[2]).Count);
         }
 
         private static List<int> SinOrden(List<int> lista)

@@ -63,6 +63,8 @@ namespace Tests
             Assert.Equal(3, leido.GamesPortrait);
             Assert.True(leido.UnlockClasicMode);
             Assert.Equal(new List<int> { 4, 5 }, leido.UnlockedPortrait);
+            // GetObjectData and the versioned constructor record and read the version.
+            Assert.Equal(1, leido.Version);
 
             GameState desdeBytes = new GameState(1);
             desdeBytes.CargarByteCifrado(File.ReadAllBytes(Fichero("user.sstf").FullName));
@@ -112,10 +114,22 @@ namespace Tests
         }
 
         [Fact]
-        public void GameStateRefusesAStreamOfAnotherType()
+        public void SavesRefuseAStreamOfAnotherType()
         {
             Lista(2).GuardarFicheroCifrado(Fichero("otro.sstf"));
             Assert.Throws<SerializationException>(() => new GameState(1).CargarFicheroCifrado(Fichero("otro.sstf")));
+            Assert.Throws<SerializationException>(() => new Logroneitor().CargarFicheroCifrado(Fichero("otro.sstf")));
+            Assert.Throws<SerializationException>(() => new Logroneitor().CargarByteCifrado(File.ReadAllBytes(Fichero("otro.sstf").FullName)));
+
+            // A list of champions holding an object of another type is not read.
+            ListaChampions conOtroTipo = Lista(2);
+            conOtroTipo.Champions.Add(900, new GameState(1));
+            conOtroTipo.GuardarFicheroCifrado(Fichero("otro.sstf"));
+            ListaChampions lista = new ListaChampions();
+            lista.CargarFicheroCifrado(Fichero("otro.sstf"));
+            Assert.False(lista.ReadOk);
+            lista.CargarByteCifrado(File.ReadAllBytes(Fichero("otro.sstf").FullName));
+            Assert.False(lista.ReadOk);
         }
 
         [Fact]

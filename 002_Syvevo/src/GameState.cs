@@ -12,7 +12,7 @@ namespace Syvevo
     /// key plus per-mode points, unlock lists, game counts, best scores and challenge flags.
     /// </summary>
     [Serializable]
-    public class GameState
+    public class GameState : System.Runtime.Serialization.ISerializable
     {
         private int _version;
         private int _versionRequerida;

@@ -51,6 +51,9 @@ namespace Syvevo
 
         [NonSerialized] private Random rnd;
 
+        // Los tipos que puede nombrar un fichero de campeones al cargarlo
+        private static readonly TiposGuardados Tipos = new TiposGuardados(typeof(ListaChampions), typeof(Hashtable), typeof(Champion));
+
 
 		public ListaChampions()
 		{
@@ -60,10 +63,10 @@ namespace Syvevo
 
 		public ListaChampions (SerializationInfo info, StreamingContext ctxt)
 		{
-			_champions		= (Hashtable)info.GetValue("Champions", typeof(List<Champion>));
+			_champions		= (Hashtable)info.GetValue("Champions", typeof(Hashtable));
 			_numChampions	= (int)info.GetValue("NumChampions", typeof(int));
 			_numCards		= (int)info.GetValue("NumCards", typeof(int));
-            _championsOriginal = (Hashtable)info.GetValue("NumCards", typeof(Hashtable));
+            _championsOriginal = (Hashtable)info.GetValue("ChampionsOriginal", typeof(Hashtable));
             _readOk          = true;
 		}
 
@@ -157,6 +160,7 @@ namespace Syvevo
 		public List<int> FillCuarentaPortraits()
 		{
 			int totalOrigen = _championsOriginal.Count;
+			ArrayList claves = new ArrayList(_championsOriginal.Keys);
 			int completado = 0;
 			List<int> retorno = new List<int>();
 			
@@ -165,14 +169,14 @@ namespace Syvevo
 
 			int index = rnd.Next(totalOrigen);
 
-			while(completado < 40)
+			while(completado < 40 && completado < totalOrigen)
 			{
-				Champion champ = _championsOriginal[index] as Champion;
+				Champion champ = _championsOriginal[claves[index]] as Champion;
 			
-				while(retorno.Contains(champ.IdChampion))
+				while(champ == null || retorno.Contains(champ.IdChampion))
 				{
 					index  = rnd.Next(totalOrigen);
-					champ = _championsOriginal[index] as Champion;
+					champ = _championsOriginal[claves[index]] as Champion;
 				}
 			
 				if(champ!=null)
@@ -463,7 +467,7 @@ namespace Syvevo
                 byte[] resultArray = cTransform.TransformFinalBlock(fileBuffer, 0, fileBuffer.Length);
                 
                 MemoryStream ms = new MemoryStream(resultArray);
-                BinaryFormatter formatter = new BinaryFormatter();
+                BinaryFormatter formatter = new BinaryFormatter() { Binder = Tipos };
                 try
                 {
                     ListaChampions lOut = (ListaChampions)formatter.Deserialize(ms);
@@ -497,7 +501,7 @@ namespace Syvevo
 
                 MemoryStream ms = new MemoryStream(resultArray);
 
-                BinaryFormatter formatter = new BinaryFormatter();
+                BinaryFormatter formatter = new BinaryFormatter() { Binder = Tipos };
                 try
                 {
                     ListaChampions lOut = (ListaChampions)formatter.Deserialize(ms);

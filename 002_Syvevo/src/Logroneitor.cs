@@ -20,6 +20,9 @@ namespace Syvevo
 
         private Logro _recompensaActiva;
 
+        // Los tipos que puede nombrar un fichero de logros al cargarlo
+        private static readonly TiposGuardados Tipos = new TiposGuardados(typeof(Logroneitor), typeof(CategoriaLogros), typeof(Logro), typeof(System.Collections.Generic.List<Logro>), typeof(System.Collections.Generic.List<int>));
+
         public CategoriaLogros General
         {
             get { return _general; }
@@ -235,7 +238,7 @@ namespace Syvevo
 
                     MemoryStream ms = new MemoryStream(resultArray);
 
-                    BinaryFormatter formatter = new BinaryFormatter();
+                    BinaryFormatter formatter = new BinaryFormatter() { Binder = Tipos };
 
                    Logroneitor lOut =(Logroneitor)formatter.Deserialize(ms);
                     ms.Close();
@@ -263,7 +266,7 @@ namespace Syvevo
 
                 MemoryStream ms = new MemoryStream(resultArray);
 
-                BinaryFormatter formatter = new BinaryFormatter();
+                BinaryFormatter formatter = new BinaryFormatter() { Binder = Tipos };
 
                 Logroneitor lOut = (Logroneitor)formatter.Deserialize(ms);
                 ms.Close();
