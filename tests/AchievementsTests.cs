@@ -128,6 +128,21 @@ namespace Tests
         }
 
         [Fact]
+        public void ACategoryWithNoAchievementsOpensOnAnEmptyPage()
+        {
+            string data = Partida(true);
+            Host.Logros(data, l => l.Lore.Logros = new List<Logro>());
+            string salida = Host.Run(data, MenuAlInstante + "click lore; frames 2; screen; click --; frames 2; click ++; frames 2; click back; frames 2; screen");
+            List<string> pantallas = Pantallas(salida);
+
+            Assert.DoesNotContain("Exception", salida);
+            Assert.Contains("Logros/1/lore", pantallas[0]);
+            Assert.Empty(Placas(pantallas[0]));
+            Assert.True(Host.Boton(pantallas[0], "back"));
+            Assert.True(Host.Boton(pantallas[1], "general"));
+        }
+
+        [Fact]
         public void AnArrowPressedWhileThePlaquesUnfoldLandsItsPage()
         {
             string salida = Host.Run(Partida(false), Menu + "click games; frames 140; click --; frames 600; screen");

@@ -145,6 +145,16 @@ namespace Tests
         }
 
         [Fact]
+        public void CloseTappedWhileHelpSlidesUpTakesItDownAndHelpOpensAgain()
+        {
+            string salida = Host.Run(Host.NuevaCarpeta(), "frames 50; click help; frames 28; click BotonCloseHelp; frames 60; screen; click help; frames 60; screen");
+            List<string> p = Pantallas(salida);
+
+            Assert.Contains("Ayuda/1/ayuda0 hidden", p[0]);
+            Assert.Contains("Button 72,80,302,499 Ayuda/1/ayuda0\n", p[1]);
+        }
+
+        [Fact]
         public void GamesListOpensEachStoreAndClosesToTheMenu()
         {
             string salida = Host.Run(Host.NuevaCarpeta(), "frames 50; click BotonGames; frames 2; click sss; click sqsc; click sqm; click sqk; click sqe; click close; frames 2");
@@ -183,11 +193,12 @@ namespace Tests
         {
             string ronda = "frames 5; click botonBlanco 1; frames 1; click next; ";
             string salida = Host.Run(Host.NuevaCarpeta(), HastaModos + "click portraitMode; frames 70; click easy; " + ronda + ronda + ronda + ronda +
-                "frames 5; click botonBlanco 1; frames 1; click engGame; frames 3; screen; click unlock; frames 2; click playAgain; frames 60; screen; frames 460; click BotonPlay; frames 70; screen");
+                "frames 5; click botonBlanco 1; frames 1; click engGame; frames 3; screen; click unlock; frames 2; click playAgain; frames 60; screen; click help; frames 460; click BotonPlay; frames 70; screen");
             List<string> p = Pantallas(salida);
 
             Assert.Contains("MenuAchievements/1/ChaComp", p[0]);
             Assert.Contains("MenuAchievements/1/ChaComp", p[1]);
+            // Help tapped while the banner crosses does not stop it.
             Pagina(p[2], "botonstart", "achievements");
             Assert.DoesNotContain("ChaComp", p[2]);
             // Ads: set up on the menu, off on even rounds and on on odd ones, on again on the final screen.

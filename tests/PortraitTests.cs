@@ -64,10 +64,9 @@ namespace Tests
 
     public class PortraitTests
     {
-        [Fact]
-        public void RoundStartsWithTheTargetAndTwoOtherNamesFromTheUnlockedPortraits()
+        /// <summary>A data folder whose unlocked portraits are the last ten originals by name; their names.</summary>
+        private static string DiezDesbloqueados(out List<string> nombres)
         {
-            // Unlocked: the last ten originals by name.
             string data = Juego.Carpeta();
             ListaChampions lista = Host.Champions(data);
             List<Champion> originales = Enumerable.Range(0, lista.ChampionsOriginal.Count).Select(i => (Champion)lista.ChampionsOriginal[i]).ToList();
@@ -78,12 +77,19 @@ namespace Tests
                 e.NumUnlockedPortrait = 10;
                 e.AvailablePortrait = lista.FillAvailablePortraits(objetivos);
             });
+            nombres = originales.Skip(originales.Count - 10).Select(c => c.NombreChampion).ToList();
+            return data;
+        }
+
+        [Fact]
+        public void RoundStartsWithTheTargetAndTwoOtherNamesFromTheUnlockedPortraits()
+        {
+            string data = DiezDesbloqueados(out List<string> desbloqueados);
 
             List<string> pantallas = Juego.Pantallas(Host.Run(data, Juego.Retrato("easy") + "frames 10; screen; frames 10; screen"));
 
             List<(string Nombre, int Y)> nombres = Juego.Nombres(pantallas[0]);
             Assert.Equal(3, nombres.Count);
-            List<string> desbloqueados = originales.Skip(originales.Count - 10).Select(c => c.NombreChampion).ToList();
             Assert.Contains(nombres[0].Nombre, desbloqueados);
             Assert.All(nombres.Skip(1), n => Assert.Contains(n.Nombre, desbloqueados.Where(d => d != nombres[0].Nombre)));
             Assert.Equal(new[] { 480, 560, 640 }, nombres.Select(n => n.Y).OrderBy(y => y));
@@ -93,6 +99,19 @@ namespace Tests
             Assert.InRange(Juego.Marcador(pantallas[0], Juego.Reloj), 3985, 3995);
             Assert.Equal(10, Juego.Marcador(pantallas[0], Juego.Reloj) - Juego.Marcador(pantallas[1], Juego.Reloj));
             Assert.Equal(0, Juego.Marcador(pantallas[1], Juego.Total));
+        }
+
+        [Fact]
+        public void ASecondGameDoesNotRepeatTheFirstGamesCharacters()
+        {
+            // Wrong answers only, so the score is 0 and Final unlocks nothing: both games draw from the same ten.
+            string data = DiezDesbloqueados(out List<string> desbloqueados);
+            string partida = Juego.Retrato("easy") + string.Concat(Enumerable.Range(0, 5).Select(i => "frames 3; screen; click botonBlanco 2; frames 2; "
+                + (i < 4 ? "click next; " : "click engGame; frames 5; click playAgain; frames 5; ")));
+
+            List<string> objetivos = Juego.Pantallas(Host.Run(data, partida + partida)).Select(p => Juego.Nombres(p)[0].Nombre).ToList();
+            Assert.Equal(10, objetivos.Count);
+            Assert.Equal(desbloqueados.OrderBy(n => n), objetivos.OrderBy(n => n));
         }
 
         [Fact]

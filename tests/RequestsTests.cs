@@ -105,19 +105,19 @@ namespace Tests
             Assert.Equal("ana:secreto", nativo.DatosLogin);
 
             nativo.AddEvent(1, 2, "titulo", true, "descripcion", "texto");
-            Assert.Contains("Android: AddEvent(1, 2, True, descripcion, texto)", log);
+            Assert.Contains("Android: AddEvent(1, 2, titulo, True, descripcion, texto)", log);
         }
     }
 
     /// <summary>Apart from RequestsTests so that its minute of waiting runs beside them.</summary>
     public class CloseChallengeTests
     {
-        /// <summary>Each request stays open about six seconds of wall-clock time, so this takes a minute.</summary>
+        /// <summary>Each request stays open three seconds of wall-clock time, so this takes over half a minute.</summary>
         [Fact]
         public void TenCloseRequestsThatRunOutCompleteChallenge307()
         {
             string data = Host.NuevaCarpeta();
-            string solicitud = "key Escape; wait 6.5; ";
+            string solicitud = "key Escape; wait 3.5; ";
             string salida = Host.Run(data, "frames 50; " + string.Concat(Enumerable.Repeat(solicitud, 9)) + "frames 1; screen; " + solicitud + "frames 20; screen");
             List<string> p = MenuTests.Pantallas(salida);
 

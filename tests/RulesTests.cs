@@ -61,17 +61,18 @@ namespace Tests
         }
 
         [Fact]
-        public void FillCuarentaPortraitsWithFewerOriginalsOrOtherKeysEnds()
+        public async Task FillCuarentaPortraitsWithFewerOriginalsOrOtherKeysEnds()
         {
             ListaChampions otrasClaves = new ListaChampions();
             for (int id = 1; id <= 41; id++) otrasClaves.Champions.Add(id, new Champion { IdChampion = id, Original = id, SkinOriginal = true });
             otrasClaves.FillOriginales();
 
             Task<List<int>[]> tarea = Task.Run(() => new[] { SavesTests.Lista(3).FillCuarentaPortraits(), new ListaChampions().FillCuarentaPortraits(), otrasClaves.FillCuarentaPortraits() });
-            Assert.True(tarea.Wait(10000));
-            Assert.Equal(new List<int> { 100, 101, 102 }, SinOrden(tarea.Result[0]));
-            Assert.Empty(tarea.Result[1]);
-            Assert.Equal(40, new HashSet<int>(tarea.Result[2]).Count);
+            Assert.Same(tarea, await Task.WhenAny(tarea, Task.Delay(10000)));
+            List<int>[] listas = await tarea;
+            Assert.Equal(new List<int> { 100, 101, 102 }, SinOrden(listas[0]));
+            Assert.Empty(listas[1]);
+            Assert.Equal(40, new HashSet<int>(listas[2]).Count);
         }
 
         private static List<int> SinOrden(List<int> lista)

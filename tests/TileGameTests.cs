@@ -254,6 +254,30 @@ namespace Tests
         }
 
         [Fact]
+        public void HelpTappedWhileTheAnswerPanelOpensOpensAsWell()
+        {
+            string salida = Host.Run(Carpeta(), Jugar("time", "hard") + "; frames 10; click solve; frames 3; click help; frames 60; screen");
+            string pantalla = Host.Pantalla(salida);
+
+            Assert.Contains("Button 86,663,153,30 Juego/1/ok\n", pantalla);
+            Assert.Contains("Label 58,407,307,30 Juego/1/helpTexto\n", pantalla);
+            Assert.True(Host.Boton(pantalla, "yes") && Host.Boton(pantalla, "no"));
+        }
+
+        [Fact]
+        public void ADragMovesTheCameraOnlyWhenItStartsOnATile()
+        {
+            const string arrastre = "press 20 400; move 460 400; frames 30; release; frames 2; ";
+            List<string> p = Pantallas(Host.Run(Carpeta(), Jugar("time", "easy") + "; frames 10; " + arrastre + arrastre
+                + "screen; press 100 400; move 400 400; frames 30; release; frames 5; screen"));
+
+            // Two drags to the right take the tiles along until the left edge of the grid shows.
+            Assert.All(Host.Colliders(p[0]), c => Assert.True(c.X > 100 + 231 / 2, c.Nombre));
+            // A press there that then slides onto a tile leaves the camera where it was.
+            Assert.Equal(Host.Colliders(p[0]), Host.Colliders(p[1]));
+        }
+
+        [Fact]
         public void HoldingEscapeShowsTapBackWhichReturnsToInicio()
         {
             string data = Carpeta();

@@ -599,11 +599,13 @@ public class Achievements : MonoBehaviour
             //Esto es en caso de que no haya logros ganados o no se sepa cuantos hay ganados
             if (_maxLogro == 0)
             {
+                // A category with no achievements shows one empty page.
+                _maxLogro = 1;
+                _logros = new APlate[_maxLogro];
                 switch (_numPaginas)
                 {
                     case 0:
-                        _logros[0] = new TresPlates(_alto, _ancho,
-                                        _listadoADibujar.Logros[0], _listadoADibujar.Logros[1], _listadoADibujar.Logros[2], LetraGrande, LetraPequena);
+                        _logros[0] = new UnPlate();
                         break;
 
                     case 1:

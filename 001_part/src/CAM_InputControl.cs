@@ -134,6 +134,7 @@ public class CAM_InputControl : MonoBehaviour
                 else
                 {
                     //camera stops here
+                    setMouse0DownFalse();
                 }
             }
 

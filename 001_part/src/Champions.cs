@@ -302,11 +302,13 @@ public class Champions : MonoBehaviour{
 				botonVolverActivo = botonVolver;
 				clickedGUI = true;
 				drawPreguntaWall = false;
-				GameObject goChamp = GlobalVarsChampionSystem.Instance.ListadoChamps[0];
+				// Before the skins finish loading there is no picture to share yet.
+				List<GameObject> listado = GlobalVarsChampionSystem.Instance.ListadoChamps;
+				GameObject goChamp = listado != null && listado.Count > 0 ? listado[0] : null;
 				
 				// Only a Texture2D can be passed as wallpaper; the placeholder or a downloaded
 				// picture both qualify.
-				var tex = goChamp.renderer.material.mainTexture as Texture2D;
+				var tex = goChamp != null ? goChamp.renderer.material.mainTexture as Texture2D : null;
 				if(tex != null){
 					Debug.Log("Entrada a native");
 					NativeAccess.Instance.SetWallPapper(tex, "picture.jpg");		
@@ -481,12 +483,14 @@ public class Champions : MonoBehaviour{
 				instance = FindObjectOfType(typeof(Champions)) as Champions;
 				if(instance == null) {
 					// When no Champions exists in the scene one is created on a new object named
-					// "[Champions]"; thisMap is otherwise never set here, and tiles are parented
-					// to it.
+					// "[Champions]"; either object is kept in thisMap, and tiles are parented to
+					// it.
 					thisMap = new GameObject("[Champions]");
 					instance = thisMap.AddComponent<Champions>();
 					instance.EnsureMap();
 				}
+				else
+					thisMap = instance.gameObject;
 			}
 			return instance;
 		}
@@ -884,7 +888,7 @@ public class Champions : MonoBehaviour{
 					
 					ig.SetInfo(textura.EncodeToPNG());
 					
-					if(ig.GetInfo() != null){
+					if(ig.GetInfo() != null && wdowload.error == null){
 						_cacheImagenes.InsertElement(ig);
 					}
 					
@@ -910,11 +914,12 @@ public class Champions : MonoBehaviour{
 					WWW www = new WWW(url);						
 					yield return www;
 					
-					if(GO != null){
+					if(GO != null && www.error == null){
 						GO.renderer.material.mainTexture = www.texture;
 						ig.SetInfo(www.texture.EncodeToPNG());
 						_cacheImagenes.ReplaceElement(ig);
 					}
+					www.Dispose();
 					
 					// Runs even when GO was destroyed during the download, so GO must still exist
 					// here; ig then still holds the cached bytes.

@@ -386,8 +386,8 @@ public static class Game {
     //Metodo final que nos devuelve un personaje aleatorio no cogido antes
     public static Champion GiveMeOne()
 	{
-        // Picks a position in Unlocked, from 0 to NumUnlocked-1, and rerolls only while it is in
-        // both histories. Each call fills one slot, so a sixth call before ReiniciarJugadas, or a
+        // Picks a position in Unlocked, from 0 to NumUnlocked-1, and rerolls while it is in
+        // either history. Each call fills one slot, so a sixth call before ReiniciarJugadas, or a
         // 26th before the long reset, throws IndexOutOfRangeException.
         int puntero;
 		//Obtenemos el tamaño del array actual
@@ -395,7 +395,7 @@ public static class Game {
         puntero = rnd.Next(_gameState.NumUnlocked);
 
 		//Comparamos las jugadas con el puntero creado del Random, para ver si el personaje ya se gastó (equivale a spliceArray en Actionscript :()
-		while(YaUsado(puntero) & YaUsadoExtendido(puntero))
+		while(YaUsado(puntero) | YaUsadoExtendido(puntero))
 		{
             puntero = rnd.Next(_gameState.NumUnlocked);
 		}
@@ -423,7 +423,7 @@ public static class Game {
         puntero = rnd.Next(_gameState.NumUnlockedPortrait);
 
         //Comparamos las jugadas con el puntero creado del Random, para ver si el personaje ya se gastó (equivale a spliceArray en Actionscript :()
-        while (YaUsado(puntero) & YaUsadoExtendido(puntero))
+        while (YaUsado(puntero) | YaUsadoExtendido(puntero))
         {
             puntero = rnd.Next(_gameState.NumUnlockedPortrait);
         }

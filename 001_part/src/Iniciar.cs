@@ -1144,6 +1144,8 @@ public class Iniciar : MonoBehaviour {
 
 			if(GUI.Button(botonCloseAyuda, string.Empty,BotonAyuda)){
 				plegada = true;
+				// A panel still sliding up stops and slides back down from where it is.
+				CancelInvoke("EjecutarDesplegadoAyuda");
 				PreEjecutarReplegadoAyuda ();
 				PlayAtras ();
 			}

@@ -97,12 +97,13 @@ public class NativeAccess : MonoBehaviour
 
     public void AddEvent(double eventStart, double eventEnd, string eventTitle, bool allDay,  string eventDescription, string eventInentText)
     {
-        parametros = new object[5];
+        parametros = new object[6];
         parametros[0] = eventStart;
         parametros[1] = eventEnd;
-        parametros[2] = allDay;
-        parametros[3] = eventDescription;
-        parametros[4] = eventInentText;
+        parametros[2] = eventTitle;
+        parametros[3] = allDay;
+        parametros[4] = eventDescription;
+        parametros[5] = eventInentText;
         Debug.Log("AddEvent: ");
         this.DinamicAccess.Call("AddEvent", parametros);
     }

@@ -161,8 +161,8 @@ public class PortraitMode : MonoBehaviour {
 	  { 
 	    if (instance == null)
 	    {
-	      // Uses the scene instance if there is one. Otherwise it creates a host object and stores
-	      // it in thisMap, which is the parent that the tile code later needs.
+	      // Uses the scene instance if there is one. Otherwise it creates a host object. Either
+	      // object is stored in thisMap, which is the parent that the tile code later needs.
 	      instance = FindObjectOfType(typeof(PortraitMode)) as PortraitMode;
 	      if (instance == null)
 	      {
@@ -172,6 +172,8 @@ public class PortraitMode : MonoBehaviour {
 	        
 	        instance.EnsureMap();
 	      }
+	      else
+	        thisMap = instance.gameObject;
 	    }
 	    return instance;
 	  }
@@ -1027,8 +1029,6 @@ public class PortraitMode : MonoBehaviour {
 		VAR_TileSystem VARTILE = (VAR_TileSystem)GO_Tile_Instance.GetComponent("VAR_TileSystem");
 		
 		GO_Tile_Instance.name = Tls[0].name;
-        // thisMap is set only when Instance creates its own object. If the component is placed in
-        // the scene and Instance never creates it, thisMap may still be null here.
         GO_Tile_Instance.transform.parent = thisMap.transform;
 		VARTILE.PosicionTile = Tls[0].Posicion;
         VARTILE.Zoom = Tls[0].ZoomLevel;

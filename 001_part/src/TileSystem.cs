@@ -289,8 +289,8 @@ public class TileSystem : MonoBehaviour
     }
 
     /// <summary>
-    /// Lazy lookup: it finds an existing component, or creates a "[Map]" object with one. Only the
-    /// created case sets thisMap.
+    /// Lazy lookup: it finds an existing component, or creates a "[Map]" object with one. Either
+    /// object is kept in thisMap.
     /// </summary>
     public static TileSystem Instance
     {
@@ -305,6 +305,8 @@ public class TileSystem : MonoBehaviour
                     instance = thisMap.AddComponent<TileSystem>();
                     instance.EnsureMap();
                 }
+                else
+                    thisMap = instance.gameObject;
             }
             return instance;
         }
@@ -1005,10 +1007,7 @@ public class TileSystem : MonoBehaviour
         {
             _rectBoxHelp.height = sizeFinalMenuHelp;
             _rectBoxHelp.y = margenYMenuHelp;
-            // CancelInvoke with no arguments cancels all invokes on this object, including
-            // TestTiempo and GiroTile. Opening the help panel therefore stops the time-attack
-            // countdown.
-            this.CancelInvoke();
+            this.CancelInvoke("EjecutarDesplegadoHint");
         }
     }
     void PreEjecutarReplegadoHint()
@@ -1057,7 +1056,7 @@ public class TileSystem : MonoBehaviour
         {
             _rectSolve.height = sizeFinalMenu;
             _rectSolve.y = margenYMenu;
-            this.CancelInvoke();
+            this.CancelInvoke("EjecutarDesplegado");
         }
     }
     void PreEjecutarReplegado()
@@ -1569,8 +1568,9 @@ public class TileSystem : MonoBehaviour
                 {
                     textura = wdowload.texture;
                     ig.SetInfo(textura.EncodeToPNG());
-                    // Only inserts into the disk cache when the encode produced data.
-                    if (ig.GetInfo() != null)
+                    // Only inserts into the disk cache when the download worked and the encode
+                    // produced data.
+                    if (ig.GetInfo() != null && wdowload.error == null)
                     {
                         _cacheImagenes.InsertElement(ig);
                     }
@@ -1590,7 +1590,7 @@ public class TileSystem : MonoBehaviour
                 string url = champion.UrlLoadScreen;
                 WWW www = new WWW(url);
                 yield return www;
-                if (GO != null)
+                if (GO != null && www.error == null)
                 {
                     GO.renderer.material.mainTexture = www.texture;
                     ig.SetInfo(www.texture.EncodeToPNG());
@@ -1669,8 +1669,6 @@ public class TileSystem : MonoBehaviour
 
                 VAR_TileSystem VARTILE = (VAR_TileSystem)GO_Tile_Instance.GetComponent("VAR_TileSystem");
                 GO_Tile_Instance.name = Tls[k].name;
-                // thisMap is set only when Instance creates the component itself. If TileSystem is
-                // placed in a scene and thisMap is still null, this line throws.
                 GO_Tile_Instance.transform.parent = thisMap.transform;
                 VARTILE.PosicionTile = Tls[k].Posicion;
                 VARTILE.Zoom = Tls[k].ZoomLevel;

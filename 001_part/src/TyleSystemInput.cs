@@ -210,30 +210,26 @@ public static class TyleSystemInput
             float resto_z = 0;
             bool x_check = false;
             bool z_check = false;
-            // Pulls the piece back to the nearest edge: at x 32, resto_x is 2 and Translate(2) is
+            // Pulls the piece back to the nearest edge: at x 32, resto_x is -2 and Translate(-2) is
             // applied.
             if (x < 20)
             {
                  resto_x = 20 - x;
-                 resto_x = -resto_x;
                 x_check = true;
             }
             if (x > 30)
             {
                 resto_x = 30 - x;
-                resto_x = -resto_x;
                 x_check = true;
             }
             if (z < 20)
             {
                 resto_z = 20 - z;
-                resto_z = -resto_z;
                 z_check = true;
             }
             if (z > 30)
             {
                 resto_z = 30 - z;
-                resto_z = -resto_z;
                 z_check = true;
             }
             // The shift is along the piece's own axes, so it returns to the box only while the

@@ -18,6 +18,7 @@ public UnPlate()
 
 
 	public override void DrawPlates (){
-		unique.DrawPlate();
+		if(unique != null)
+			unique.DrawPlate();
 	}
 }

@@ -21,9 +21,8 @@ public class cerrarApp : MonoBehaviour {
 
 	private void CloseTimeGap() {
 		if (_openTimeGap == true) {
-			// The gap closes more than three seconds after _finMarca, itself three seconds ahead,
-			// so the flag stays set for about six seconds.
-			if (DateTime.Now.Subtract (_finMarca).TotalSeconds > 3) {
+			// The gap closes once _finMarca, three seconds ahead, has passed.
+			if (DateTime.Now.Subtract (_finMarca).TotalSeconds > 0) {
 				_openTimeGap = false;
 				Peticiones.SolicitudCierre = false;
 				_numSolicitudes++;
