@@ -90,8 +90,7 @@ namespace ObjectCache
         {
             // For example, index 7 with file "a.bin" gives "7 F:a.bin", and with no file name it
             // gives "7 F:".
-            var str = _index + " F:" + NomFichero;
-            return str;
+            return _index + " F:" + NomFichero;
         }
 
         #endregion
