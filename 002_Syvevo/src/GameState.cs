@@ -444,7 +444,7 @@ namespace Syvevo
 
             // Key.KeyArray must be 16, 24 or 32 bytes long. Setting Key with any other length
             // throws CryptographicException.
-            RijndaelManaged desCripto = new RijndaelManaged()
+            RijndaelManaged rijndael = new RijndaelManaged()
             {
                 Key = clave,
                 Mode = CipherMode.ECB,
@@ -452,11 +452,11 @@ namespace Syvevo
             };
             // This is the encrypting side; the loaders call CreateDecryptor with the same
             // settings.
-            ICryptoTransform desencriptador = desCripto.CreateEncryptor();
-            byte[] inArray = desencriptador.TransformFinalBlock(algoAEncriptar,
+            ICryptoTransform encriptador = rijndael.CreateEncryptor();
+            byte[] outArray = encriptador.TransformFinalBlock(algoAEncriptar,
                 0, algoAEncriptar.Length);
 
-            miFichero.Write(inArray, 0, inArray.Length);
+            miFichero.Write(outArray, 0, outArray.Length);
             miFichero.Close();
         }
 
@@ -536,14 +536,14 @@ namespace Syvevo
 
                 var clave = Key.KeyArray;
 
-                RijndaelManaged desCripto = new RijndaelManaged()
+                RijndaelManaged rijndael = new RijndaelManaged()
                 {
                     Key = clave,
                     Mode = CipherMode.ECB,
                     Padding = PaddingMode.PKCS7
                 };
-                ICryptoTransform encriptador = desCripto.CreateDecryptor();
-                byte[] outArray = encriptador.TransformFinalBlock(array, 0, array.Length);
+                ICryptoTransform desencriptador = rijndael.CreateDecryptor();
+                byte[] outArray = desencriptador.TransformFinalBlock(array, 0, array.Length);
 
                 MemoryStream memoria = new MemoryStream(outArray);
 
@@ -571,14 +571,14 @@ namespace Syvevo
             {
                 var clave = Key.KeyArray;
 
-                RijndaelManaged desCripto = new RijndaelManaged()
+                RijndaelManaged rijndael = new RijndaelManaged()
                 {
                     Key = clave,
                     Mode = CipherMode.ECB,
                     Padding = PaddingMode.PKCS7
                 };
-                ICryptoTransform encriptador = desCripto.CreateDecryptor();
-                byte[] outArray = encriptador.TransformFinalBlock(entrada, 0, entrada.Length);
+                ICryptoTransform desencriptador = rijndael.CreateDecryptor();
+                byte[] outArray = desencriptador.TransformFinalBlock(entrada, 0, entrada.Length);
 
                 MemoryStream memoria = new MemoryStream(outArray);
 
