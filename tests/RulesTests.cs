@@ -106,7 +106,7 @@ namespace Tests
 
             Logro lista = new Logro { Requisitos = new List<int> { 3, 5, 8 }, EstadoLista = new List<int>() };
             lista.CalcCondicionForList();
-            estado.LasSolvedState = new List<int> { 3, 8, 9 };
+            estado.LastSolvedState = new List<int> { 3, 8, 9 };
             lista.UpdateStatus(estado, null);
             Assert.Equal(2, lista.Estado);
             Assert.False(lista.Completado);

@@ -362,13 +362,13 @@ public class TileSystem : MonoBehaviour
         // happen once per load of this component, not once per app run.
         if (oneTime == 0)
         {
-            if(Game.GameState.LasSolvedState == null)
+            if(Game.GameState.LastSolvedState == null)
             {
-                Game.GameState.LasSolvedState = new List<int>();
+                Game.GameState.LastSolvedState = new List<int>();
             }
             else
             {
-                Game.GameState.LasSolvedState.Clear();
+                Game.GameState.LastSolvedState.Clear();
             }
             PlayWelcome();
             oneTime = 1;
@@ -633,7 +633,7 @@ public class TileSystem : MonoBehaviour
         {
             PlayVictory();
             GlobalVarsTileSystem.Instance.NumeroAciertos = GlobalVarsTileSystem.Instance.NumeroAciertos + 1;
-            Game.GameState.LasSolvedState.Add(champion.IdChampion);
+            Game.GameState.LastSolvedState.Add(champion.IdChampion);
             // A correct answer removes every remaining inner tile to show the whole portrait. The
             // edge columns stay in place.
             foreach (GameObject GO_Tile_Instance in GOShown)

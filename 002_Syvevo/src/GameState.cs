@@ -52,7 +52,7 @@ namespace Syvevo
 
         private int _lastGameMode;
 
-        private List<int> _lasSolvedState;
+        private List<int> _lastSolvedState;
 
         private int _aciertosPortrait;
         private int _aciertosNormal;
@@ -194,10 +194,10 @@ namespace Syvevo
             set { _lastGameMode = value; }
         }
 
-        public List<int> LasSolvedState
+        public List<int> LastSolvedState
         {
-            get { return _lasSolvedState; }
-            set { _lasSolvedState = value; }
+            get { return _lastSolvedState; }
+            set { _lastSolvedState = value; }
         }
 
         /// <summary>
@@ -374,7 +374,7 @@ namespace Syvevo
         }
 
         /// <summary>
-        /// Always writes the full version 1 key set, whatever the version number. LasSolvedState,
+        /// Always writes the full version 1 key set, whatever the version number. LastSolvedState,
         /// LastGameMode and the TouchPoint fields get no key here.
         /// </summary>
         public void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
@@ -477,7 +477,7 @@ namespace Syvevo
         }
 
         /// <summary>
-        /// Copies every field that the version 1 layout saves. _versionRequerida, LasSolvedState,
+        /// Copies every field that the version 1 layout saves. _versionRequerida, LastSolvedState,
         /// LastGameMode and the TouchPoint fields are not copied and keep their current values on
         /// this instance.
         /// </summary>

@@ -229,7 +229,7 @@ namespace Syvevo
                 }
                 else
                 {
-                    UpdateStatusForList(true, gameState.LasSolvedState, logros);
+                    UpdateStatusForList(true, gameState.LastSolvedState, logros);
                 }
 
                 if (!_completado)
@@ -256,7 +256,7 @@ namespace Syvevo
                 }
                 else
                 {
-                    UpdateStatusForList(false, gameState.LasSolvedState, logros);
+                    UpdateStatusForList(false, gameState.LastSolvedState, logros);
                 }
 
                 if (!_completado)

@@ -123,7 +123,7 @@ namespace Builder
                 {
                     logro.MetaLogro = campos[4] == "meta";
                     logro.Requisitos = new List<int>(Array.ConvertAll(campos[5].Split(','), int.Parse));
-                    // La ruta de LasSolvedState usa EstadoLista sin crearla.
+                    // La ruta de LastSolvedState usa EstadoLista sin crearla.
                     logro.EstadoLista = new List<int>();
                     logro.CalcCondicionForList();
                 }
