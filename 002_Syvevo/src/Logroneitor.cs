@@ -184,10 +184,10 @@ namespace Syvevo
 
             FileStream fs =  file.Create();
 
-            MemoryStream windowsFile = new MemoryStream();
-            BinaryFormatter bf2 = new BinaryFormatter();
-            bf2.Serialize(windowsFile, this);
-            byte[] windowsByteArray = windowsFile.ToArray();
+            MemoryStream ms = new MemoryStream();
+            BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Serialize(ms, this);
+            byte[] serializedArray = ms.ToArray();
 
             //Configuramos proveedor de criptografía RijndaelManaged.
             RijndaelManaged rDel = new RijndaelManaged();
@@ -199,7 +199,7 @@ namespace Syvevo
 
             ICryptoTransform cTransform = rDel.CreateEncryptor();
 
-            byte[] resultArray = cTransform.TransformFinalBlock(windowsByteArray, 0, windowsByteArray.Length);
+            byte[] resultArray = cTransform.TransformFinalBlock(serializedArray, 0, serializedArray.Length);
 
             fs.Write(resultArray, 0, resultArray.Length);
             fs.Close();
