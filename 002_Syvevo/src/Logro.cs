@@ -220,11 +220,9 @@ namespace Syvevo
                     }
                     if (info.PropertyType == typeof(bool))
                     {
-                        var resultado = (bool)info.GetValue(gameState, null);
-
                         // A bool property sets Estado to 1 or 0, so Estado can fall back to 0, but
                         // Completado stays true once set.
-                        _estado = resultado ? 1 : 0;
+                        _estado = (bool)info.GetValue(gameState, null) ? 1 : 0;
                     }
                 }
                 else
@@ -250,9 +248,7 @@ namespace Syvevo
                     // The value is unboxed to int, so this must be an int property of Logroneitor.
                     // Any other type throws InvalidCastException.
                     PropertyInfo info = tipo.GetProperty(_nombrePropiedad);
-                    var resultado = (int)info.GetValue(logros, null);
-
-                    _estado = resultado;
+                    _estado = (int)info.GetValue(logros, null);
                 }
                 else
                 {
