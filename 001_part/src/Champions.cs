@@ -214,11 +214,11 @@ public class Champions : MonoBehaviour{
 	public void BuildTextoChamp(){
 	}
 	public void DrawTextoChamp(){
-		GUIStyle ff = null;
+		GUIStyle estiloLetra = null;
 		if (Screen.width < 480) {
-			ff = LetraPequena;
+			estiloLetra = LetraPequena;
 		} else {
-			ff = LetraGrande;
+			estiloLetra = LetraGrande;
 		}
 		if (drawVolver && GlobalVarsChampionSystem.Instance.ListadoChamps != null && GlobalVarsChampionSystem.Instance.ListadoChamps.Count > 0
 		    && GlobalVarsChampionSystem.Instance.ListadoChamps[0] != null && GlobalVarsChampionSystem.Instance.ListadoChamps[0].renderer.material.mainTexture.GetInstanceID() != fackedTexture) {
@@ -226,7 +226,7 @@ public class Champions : MonoBehaviour{
 			// against the placeholder's instance ID hides it while the loading-champ texture is
 			// up.
 			string nombre = GlobalVarsChampionSystem.Instance.ListadoChamps[0].name;
-			GUI.Label(rTextoChamp, nombre, ff);
+			GUI.Label(rTextoChamp, nombre, estiloLetra);
 		}
 	}
 	
@@ -261,33 +261,33 @@ public class Champions : MonoBehaviour{
 		No = new GUIStyle();
 		Texturizar.Do (No, tNo, tNoho);
 		
-		double a = Screen.width * 0.05f; //x gap
-		double b = Screen.height * 0.64f; //ygap
-		double c = Screen.width * 0.9f; //Ancho
+		double xPanel = Screen.width * 0.05f; //x gap
+		double yPanel = Screen.height * 0.64f; //ygap
+		double anchoPanel = Screen.width * 0.9f; //Ancho
 		// Panel height is 46% of its width; rectangles below are relative to the panel because
 		// they are drawn inside GUI.BeginGroup(rFondoWall).
-		double d = c * 0.46f;//alto
-		int x = (int)a;
-		int y = (int)b;
-		int w = (int)c;
-		int h = (int)d;
+		double altoPanel = anchoPanel * 0.46f;//alto
+		int x = (int)xPanel;
+		int y = (int)yPanel;
+		int w = (int)anchoPanel;
+		int h = (int)altoPanel;
 		rFondoWall = new Rect(x, y, w,h);
-		int xX = (int)(c*0.1f);
-		int yY = (int)(d * 0.2f);
-		int bB = (int)(c * 0.8f);
-		int zZ = (int)((c * 0.8f) * 0.07f);
-		int yChamp = (int)(d * 0.35f);
-		int yAbajo = (int)(d * 0.5f);
-		int aA = (int)(c * 0.40f);
-		int zzZ = (int)((c * 0.40f) * 0.16f);
-		int yes = (int)(c * 0.08f);
-		int bB2 = (int)(c * 0.52f);
-		int yes2 = (int)(d * 0.7f);
-		rTextoArriba = new Rect(xX, yY, bB, zZ);
-		rTextoAbajo = new Rect(xX, yAbajo, bB, zZ);
-		_rectYes = new Rect(yes, yes2, aA,zzZ);
-		_rectNo = new Rect(bB2, yes2, aA, zzZ);
-		rTextoChamp = new Rect(xX, yChamp, bB, zZ);	
+		int xTexto = (int)(anchoPanel*0.1f);
+		int yArriba = (int)(altoPanel * 0.2f);
+		int anchoTexto = (int)(anchoPanel * 0.8f);
+		int altoTexto = (int)((anchoPanel * 0.8f) * 0.07f);
+		int yChamp = (int)(altoPanel * 0.35f);
+		int yAbajo = (int)(altoPanel * 0.5f);
+		int anchoBoton = (int)(anchoPanel * 0.40f);
+		int altoBoton = (int)((anchoPanel * 0.40f) * 0.16f);
+		int xYes = (int)(anchoPanel * 0.08f);
+		int xNo = (int)(anchoPanel * 0.52f);
+		int yBotones = (int)(altoPanel * 0.7f);
+		rTextoArriba = new Rect(xTexto, yArriba, anchoTexto, altoTexto);
+		rTextoAbajo = new Rect(xTexto, yAbajo, anchoTexto, altoTexto);
+		_rectYes = new Rect(xYes, yBotones, anchoBoton,altoBoton);
+		_rectNo = new Rect(xNo, yBotones, anchoBoton, altoBoton);
+		rTextoChamp = new Rect(xTexto, yChamp, anchoTexto, altoTexto);	
 	}
 	void DrawPreguntaWall(){
 		if(drawPreguntaWall){
@@ -344,26 +344,26 @@ public class Champions : MonoBehaviour{
 		botonWall = new GUIStyle();
 		Texturizar.Do (botonWall, tWallMe, tWallMeho);
 		botonVolverActivo = botonVolver;
-		double a =  Screen.width * 0.12f;
-		double b = Screen.width * 0.52F;
-		double ase = Screen.height * 0.94f;
-		double ka = Screen.width * 0.38f;
-		double uzi = Screen.height * 0.04f;
+		double xVolver =  Screen.width * 0.12f;
+		double xWall = Screen.width * 0.52F;
+		double yBotones = Screen.height * 0.94f;
+		double anchoBoton = Screen.width * 0.38f;
+		double altoBoton = Screen.height * 0.04f;
 		// Screens narrower than 480 pixels get wider, taller buttons placed slightly higher.
 		if(Screen.width < 480){
-			uzi = Screen.height * 0.05f;
-			ka = Screen.width * 0.42f;
-			a =  Screen.width * 0.05f;
-			b = Screen.width * 0.52F;
-			ase = Screen.height * 0.9375f;
+			altoBoton = Screen.height * 0.05f;
+			anchoBoton = Screen.width * 0.42f;
+			xVolver =  Screen.width * 0.05f;
+			xWall = Screen.width * 0.52F;
+			yBotones = Screen.height * 0.9375f;
 		}
-		int x = (int)a;
-		int aX = (int)b;
-		int y = (int)ase;
-		int k = (int)ka;
-		int z = (int)uzi;
-		rBotonVolver= new Rect(x,y,k,z);
-		rBotonWall= new Rect(aX,y,k,z);
+		int x = (int)xVolver;
+		int x2 = (int)xWall;
+		int y = (int)yBotones;
+		int w = (int)anchoBoton;
+		int h = (int)altoBoton;
+		rBotonVolver= new Rect(x,y,w,h);
+		rBotonWall= new Rect(x2,y,w,h);
 	}
 
 	void DrawBotones(){
