@@ -406,16 +406,16 @@ public class Champions : MonoBehaviour{
 		Back = new GUIStyle();
 		Texturizar.Do (Back, tBack, tBack);
 		
-		double a =  Screen.width * 0.9f;
+		double ancho =  Screen.width * 0.9f;
 		// Height is a fixed fraction of width to keep the back image's aspect ratio; it is placed
 		// 1% of screen height above the bottom edge and centred horizontally.
-		double b = a * 0.1542849987745285f;
-		int x = (int)a;
-		int ase = (int)b;
-		int y = Centrador.CentrarElemento(Screen.width, x);
-		double k = Screen.height - (b + (Screen.height*0.01f));
-		int z = (int)k;
-		_rectBack = new Rect(y, z, x, ase);
+		double alto = ancho * 0.1542849987745285f;
+		int w = (int)ancho;
+		int h = (int)alto;
+		int x = Centrador.CentrarElemento(Screen.width, w);
+		double posY = Screen.height - (alto + (Screen.height*0.01f));
+		int y = (int)posY;
+		_rectBack = new Rect(x, y, w, h);
 	}
 
 	void DrawBack(){
