@@ -739,13 +739,13 @@ public class PortraitMode : MonoBehaviour {
 		double x = Centrador.CentrarElemento(Screen.width, (int)w);
 		double y = Screen.height * 0.6f;
 		
-		double h2 = Screen.height * 0.75f;
+		double y2 = Screen.height * 0.75f;
 		
 		int int_w = (int)w;
 		int int_h = (int)h;
 		int int_x = (int)x;
 		int int_y = (int)y;
-		int int_y2 = (int)h2;
+		int int_y2 = (int)y2;
 		
 		
 		double w2 = Screen.width * 0.38f;
@@ -786,17 +786,17 @@ public class PortraitMode : MonoBehaviour {
 				
 			}
 			
-			GUIStyle _estiloEstenGame;
+			GUIStyle _estiloBotonSiguiente;
 			
 			if(_eng){
-				_estiloEstenGame = EndGame;
+				_estiloBotonSiguiente = EndGame;
 			}else{
-				_estiloEstenGame = Next;
+				_estiloBotonSiguiente = Next;
 			}
 			
 			
 				
-			if(GUI.Button(solventarRect3,string.Empty,_estiloEstenGame)){
+			if(GUI.Button(solventarRect3,string.Empty,_estiloBotonSiguiente)){
 				PlayAdelante();
 				NexButton();
 			}
