@@ -555,8 +555,7 @@ public class Champions : MonoBehaviour{
 		Texture2D tex = new Texture2D(4, 4);
 		if(loadingGO == null){
 			loadingGO = ((GameObject)GameObject.Instantiate(GO_ChampPrefabGrande, new Vector3(Camera.main.transform.localPosition.x,50,Camera.main.transform.localPosition.z-1), GO_Tile.transform.rotation));
-			string L = "LoadingBack" + "/0/" + "loadingBack";
-			tex = (Texture2D)Resources.Load (L);
+			tex = (Texture2D)Resources.Load ("LoadingBack/0/loadingBack");
 			loadingGO.renderer.material.mainTexture = tex;
 		}
 	}
@@ -910,8 +909,7 @@ public class Champions : MonoBehaviour{
 					// from whatever ig holds afterwards.
 					textura.LoadImage((byte[])ig.GetInfo());
 					
-					string url = champion.UrlLoadScreen;
-					WWW www = new WWW(url);						
+					WWW www = new WWW(champion.UrlLoadScreen);						
 					yield return www;
 					
 					if(GO != null && www.error == null){

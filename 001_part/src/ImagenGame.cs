@@ -10,7 +10,7 @@ public class ImagenGame : ICacheableObject
 	
 	public ImagenGame(int idChamp, Byte[] imgChamp)
 		{
-		_idChamp = (long) idChamp;
+		_idChamp = idChamp;
 		_imgChamp = imgChamp;
 		}
 

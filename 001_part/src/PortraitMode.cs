@@ -440,7 +440,7 @@ public class PortraitMode : MonoBehaviour {
 		}
 		
 		
-				MarcadorArriba _markArriba = (MarcadorArriba)((Camera)Camera.main).gameObject.GetComponent(typeof(MarcadorArriba));
+				MarcadorArriba _markArriba = (MarcadorArriba)Camera.main.gameObject.GetComponent(typeof(MarcadorArriba));
 				int _tempM = _markArriba.Puntuacion;
 				if(_tempM > 0){
 					_tempM -= _disminuye;
@@ -481,9 +481,9 @@ public class PortraitMode : MonoBehaviour {
 	
 	void Finalizar(){
 		
-		MarcadorArriba _markArriba = (MarcadorArriba)((Camera)Camera.main).gameObject.GetComponent(typeof(MarcadorArriba));
+		MarcadorArriba _markArriba = (MarcadorArriba)Camera.main.gameObject.GetComponent(typeof(MarcadorArriba));
 		int _tempM = _markArriba.Puntuacion;
-		MarcadorMedio _markerMedio = (MarcadorMedio)((Camera)Camera.main).gameObject.GetComponent(typeof(MarcadorMedio));
+		MarcadorMedio _markerMedio = (MarcadorMedio)Camera.main.gameObject.GetComponent(typeof(MarcadorMedio));
 		int _tempMM = _markerMedio.Puntuacion;
 		
 		
@@ -528,7 +528,7 @@ public class PortraitMode : MonoBehaviour {
 	
 	
 	void NextJugada(){
-		MarcadorArriba _markArriba = (MarcadorArriba)((Camera)Camera.main).gameObject.GetComponent(typeof(MarcadorArriba));
+		MarcadorArriba _markArriba = (MarcadorArriba)Camera.main.gameObject.GetComponent(typeof(MarcadorArriba));
 		
 		// Every round starts the countdown score again from 4000. _hasLoaded stays false until the
 		// portrait texture has loaded, which hides the answer buttons in the meantime.
@@ -936,7 +936,7 @@ public class PortraitMode : MonoBehaviour {
 	public void StartThisShit(){
 		
 		//Supuestamente le muevo la posicion de inicio desde este componente.
-		((Camera)Camera.main).transform.position = new Vector3(10.014f, 30.0f, 13.0214f);
+		Camera.main.transform.position = new Vector3(10.014f, 30.0f, 13.0214f);
 		
 				
 		_championObjetivo = Game.GiveMeOnePortrait ();
