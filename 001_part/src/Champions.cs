@@ -409,7 +409,7 @@ public class Champions : MonoBehaviour{
 		double ancho =  Screen.width * 0.9f;
 		// Height is a fixed fraction of width to keep the back image's aspect ratio; it is placed
 		// 1% of screen height above the bottom edge and centred horizontally.
-		double alto = ancho * 0.1542849987745285f;
+		double alto = ancho * 0.154285f;
 		int w = (int)ancho;
 		int h = (int)alto;
 		int x = Centrador.CentrarElemento(Screen.width, w);

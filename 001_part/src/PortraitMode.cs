@@ -735,7 +735,7 @@ public class PortraitMode : MonoBehaviour {
 		
 		// The height comes from the width and the banner's aspect ratio. For example, on a 720 px
 		// wide screen w = 432 and h is about 123.
-		double h = w*0.28679999709129333;
+		double h = w*0.2868f;
 		double x = Centrador.CentrarElemento(Screen.width, (int)w);
 		double y = Screen.height * 0.6f;
 		
@@ -813,7 +813,7 @@ public class PortraitMode : MonoBehaviour {
 		// Fixed height-to-width ratio of the back image. For example, on a 720 px wide screen it
 		// is 648 wide and about 99 high, and it sits 1% of the screen height above the bottom
 		// edge.
-		double factor = 0.1542849987745285;
+		double factor = 0.154285f;
 		double alto = ancho*factor;
 		
 		int _alto = (int)alto;
@@ -848,7 +848,7 @@ public class PortraitMode : MonoBehaviour {
 		// Fixed height-to-width ratio of the portrait image. For example, on a 720 px wide screen
 		// it is 72 wide and about 106 high. Placed at 90% of the screen height, it may reach past
 		// the bottom edge.
-		double factor = 1.4800000190734863;
+		double factor = 1.48f;
 		double alto = ancho*factor;
 		int _alto = (int)alto;
 		int _ancho = (int)ancho;
