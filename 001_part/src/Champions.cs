@@ -746,7 +746,7 @@ public class Champions : MonoBehaviour{
 		
 		if(Mathf.Abs(gapX)>1){
 			Camera.main.transform.Translate(-operX,0,0);
-			gapX = gapX + operX;;
+			gapX = gapX + operX;
 		}else{
 			ajusteX = true;
 		}
