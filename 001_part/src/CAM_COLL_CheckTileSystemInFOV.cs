@@ -83,14 +83,14 @@ public class CAM_COLL_CheckTileSystemInFOV : MonoBehaviour
 
                     CAM_COLL_CheckTileSystemInFOV.instance = gameObject.AddComponent<CAM_COLL_CheckTileSystemInFOV>();
                     CAM_COLL_CheckTileSystemInFOV.instance.transform.parent = Camera.main.transform;
-                    CAM_COLL_CheckTileSystemInFOV.instance.EnsureCAM_COLL_CheckTilesInFOV();
+                    CAM_COLL_CheckTileSystemInFOV.instance.EnsureCAM_COLL_CheckTileSystemInFOV();
                 }
             }
             return CAM_COLL_CheckTileSystemInFOV.instance;
         }
     }
 
-    private void EnsureCAM_COLL_CheckTilesInFOV()
+    private void EnsureCAM_COLL_CheckTileSystemInFOV()
     {
     }
 

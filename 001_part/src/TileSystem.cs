@@ -560,18 +560,18 @@ public class TileSystem : MonoBehaviour
     private void TestTiempo()
     {
         int dificultad = GlobalVarsTileSystem.Instance.Dificultad;
-        int sqrt = 0;
+        int decremento = 0;
         if(dificultad == 0)
         {
-            sqrt = 1;
+            decremento = 1;
         }
         else if (dificultad == 1)
         {
-            sqrt = 2;
+            decremento = 2;
         }
         else
         {
-            sqrt = 5;
+            decremento = 5;
         }
         MarcadorArriba marcadorTimer = (Camera.main.gameObject.GetComponent(typeof(MarcadorArriba)) as MarcadorArriba);
         int timer = marcadorTimer.Puntuacion;
@@ -583,7 +583,7 @@ public class TileSystem : MonoBehaviour
             {
                 DestroyFichaAleatoria(dificultad);
             }
-            timer -= sqrt;
+            timer -= decremento;
             marcadorTimer.Puntuacion = timer;
         }
         // Stops every invoke when the timer lands exactly on 100. That happens for all three step
@@ -763,27 +763,27 @@ public class TileSystem : MonoBehaviour
         double width = Screen.width * 0.8f;
         double height = Screen.height * 0.2f;
         double marginTop = Screen.height * 0.7f;
-        double imageHeight = width * 0.8f;
-        double widthImage = imageHeight * 0.1f;
+        double widthImage = width * 0.8f;
+        double heightImage = widthImage * 0.1f;
         double widthHelp = width * 0.4f;
-        double heightHelp = width * 0.1f;
+        double widthHelpButton = width * 0.1f;
         double widthCenter = width * 0.55f;
         double heightPositionImage = height * 0.35f;
         double heightPositionText = height * 0.65f;
-        double widthButtons = imageHeight * 0.05f;
-        double heightButtons = widthImage * 0.1f;
+        double widthPadding = widthImage * 0.05f;
+        double heightPadding = heightImage * 0.1f;
 
         int panelWidth = (int)width;
         int panelHeight = (int)height;
-        int imageWidth = (int)imageHeight;
-        int imageHgh = (int)widthImage;
+        int imageWidth = (int)widthImage;
+        int imageHeight = (int)heightImage;
         int helpWidthX = (int)widthHelp;
-        int buttonWidth = (int)heightHelp;
+        int buttonWidth = (int)widthHelpButton;
         int startXPos = (int)widthCenter;
         int startYPosImage = (int)heightPositionImage;
         int startYPosText = (int)heightPositionText;
-        int x = (int)widthButtons;
-        int y = (int)heightButtons;
+        int paddingX = (int)widthPadding;
+        int paddingY = (int)heightPadding;
 
         sizeFinalMenu = panelHeight;
 
@@ -797,20 +797,20 @@ public class TileSystem : MonoBehaviour
         // 0.4857 is the help image's height-to-width ratio. With buttonWidth = 80, the button is
         // 120 x 58.
         _rectHelp = new Rect(10 + imageWidth, 15, buttonWidth * 1.5f, (int)(buttonWidth * 1.5f * 0.4857f));
-        _rectEtiqueta = new Rect(10, 15, imageWidth, imageHgh);
-        _rectEtiquetaPadding = new Rect(x, y, imageWidth - x, imageHgh - y);
-        _rectTexto = new Rect(xRelativeCenter, startYPosImage, imageWidth, imageHgh);
-        _rectOk = new Rect(buttonWidth, startYPosText, helpWidthX, imageHgh);
-        _rectCancel = new Rect(startXPos, startYPosText, helpWidthX, imageHgh);
+        _rectEtiqueta = new Rect(10, 15, imageWidth, imageHeight);
+        _rectEtiquetaPadding = new Rect(paddingX, paddingY, imageWidth - paddingX, imageHeight - paddingY);
+        _rectTexto = new Rect(xRelativeCenter, startYPosImage, imageWidth, imageHeight);
+        _rectOk = new Rect(buttonWidth, startYPosText, helpWidthX, imageHeight);
+        _rectCancel = new Rect(startXPos, startYPosText, helpWidthX, imageHeight);
         _showYesNo = true;
         _labelMostrar = 0;
         //Código del menú de ayuda
         int relativeCenterClose = Centrador.CentrarElemento(panelWidth, helpWidthX);
         _rectBoxHelp = new Rect(leftsize, topSize, panelWidth, 0);
-        _textoNeed = new Rect(10, 15, imageWidth, imageHgh);
-        _rectYes = new Rect(buttonWidth, (int)(startYPosText * 0.8f), helpWidthX, imageHgh);
-        _rectNo = new Rect(startXPos, (int)(startYPosText * 0.8f), helpWidthX, imageHgh);
-        _rectClose = new Rect(relativeCenterClose, (int)(startYPosText * 0.8f), helpWidthX, imageHgh);
+        _textoNeed = new Rect(10, 15, imageWidth, imageHeight);
+        _rectYes = new Rect(buttonWidth, (int)(startYPosText * 0.8f), helpWidthX, imageHeight);
+        _rectNo = new Rect(startXPos, (int)(startYPosText * 0.8f), helpWidthX, imageHeight);
+        _rectClose = new Rect(relativeCenterClose, (int)(startYPosText * 0.8f), helpWidthX, imageHeight);
 
         // The help panel opens at 80% of the input panel's height and starts just above it, lower
         // by 1% of the screen height.
@@ -828,8 +828,8 @@ public class TileSystem : MonoBehaviour
         string hint = string.Empty;
         for (int k = 0; k < nombre.Length; k++)
         {
-            int word = _rnd.Next(10);
-            if (word < 3)
+            int azar = _rnd.Next(10);
+            if (azar < 3)
             {
                 hint += nombre[k];
             }
@@ -1343,9 +1343,9 @@ public class TileSystem : MonoBehaviour
         int h = (int)height;
         // Uses _rectBoxHelp.width and sizeFinalMenuHelp, which BuildBotones sets. Awake therefore
         // has to call BuildBotones before BuildAnnie, or the button lands at 0, 0.
-        int joinWidth = (int)(_rectBoxHelp.width * 0.9f);
-        int joinHeight = (int)(sizeFinalMenuHelp * 0.05f);
-        _rectAnnie = new Rect(joinWidth, joinHeight, w, h);
+        int leftAnnie = (int)(_rectBoxHelp.width * 0.9f);
+        int topAnnie = (int)(sizeFinalMenuHelp * 0.05f);
+        _rectAnnie = new Rect(leftAnnie, topAnnie, w, h);
         _showAnnie = ShowAnnie();
     }
 
@@ -1626,7 +1626,7 @@ public class TileSystem : MonoBehaviour
         }
     }
 
-    private void test(System.Object argument)
+    private void CacheTile(System.Object argument)
     {
         Tile t = (Tile)argument;
         if (!_cacheImagenes.Exist(t))
