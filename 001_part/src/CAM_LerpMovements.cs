@@ -37,7 +37,6 @@ public class CAM_LerpMovements : MonoBehaviour {
 	public void LerpCamera(Vector3 FingerPos) {
 		// Moves a tenth of the remaining distance per call, so repeated calls ease in: 10 units
 		// away leaves 9, then 8.1.
-		Vector3 maxError = Vector3.Lerp(Camera.main.transform.position, FingerPos, 0.1f);
-		Camera.main.transform.position = maxError;
+		Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, FingerPos, 0.1f);
 	}
 }

@@ -489,12 +489,9 @@ public class TileSystem : MonoBehaviour
         if (_hasLoaded && !_resto && !_working)
         {
             _working = true;
-            int puntero = 0;
-            var longitudArrayAleatorio = GOShown.Count;
-
             // Next throws on a negative bound, and with an empty GOShown it returns 0, so
             // RemoveAt(0) throws. The caller has to stop asking once all 40 inner tiles are gone.
-            puntero = _rnd.Next(longitudArrayAleatorio);
+            int puntero = _rnd.Next(GOShown.Count);
 
             PreGiroTile(puntero);
 
@@ -510,9 +507,7 @@ public class TileSystem : MonoBehaviour
 
     private void ActuarSegunModo()
     {
-        int modo;
-        modo = GlobalVarsTileSystem.Instance.Modo;
-        switch (modo)
+        switch (GlobalVarsTileSystem.Instance.Modo)
         {
             case 1:
                 ModoNormal();
@@ -533,8 +528,7 @@ public class TileSystem : MonoBehaviour
     /// </summary>
     private void ModoTimeAttack()
     {
-        int dificultad;
-        dificultad = GlobalVarsTileSystem.Instance.Dificultad;
+        int dificultad = GlobalVarsTileSystem.Instance.Dificultad;
         GlobalVarsTileSystem.Instance.DestroyOnClick = false;
         switch(dificultad)
         {
@@ -1391,8 +1385,7 @@ public class TileSystem : MonoBehaviour
     /// </summary>
     private void CheckChallenge()
     {
-        bool isComplete = false;
-        isComplete = Game.GameState.TouchPointOne && Game.GameState.TouchPointTwo;
+        bool isComplete = Game.GameState.TouchPointOne && Game.GameState.TouchPointTwo;
         isComplete &= Game.GameState.TouchPointThree && Game.GameState.TouchPointQuad;
         isComplete &= Game.GameState.TouchPointFive && Game.GameState.TouchPointSix;
         isComplete &= Game.GameState.TouchPointSeven;
@@ -1587,8 +1580,7 @@ public class TileSystem : MonoBehaviour
             if (ig != null && ig.GetInfo() != null)
             {
                 textura.LoadImage((byte[])ig.GetInfo());
-                string url = champion.UrlLoadScreen;
-                WWW www = new WWW(url);
+                WWW www = new WWW(champion.UrlLoadScreen);
                 yield return www;
                 if (GO != null && www.error == null)
                 {
@@ -1722,8 +1714,7 @@ public class TileSystem : MonoBehaviour
         {
             for (int X = 6; X > 0; X--)
             {
-                Posicion POS;
-                POS = new Posicion();
+                Posicion POS = new Posicion();
                 // X stores the row (0 to 9) and Y stores the column (6 down to 1). The Y != 1 and
                 // Y != 6 filter in CreateGameObjectsTilesFirstTime depends on this swap.
                 POS.X = y;
