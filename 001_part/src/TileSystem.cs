@@ -351,7 +351,7 @@ public class TileSystem : MonoBehaviour
         isDetectingDevice = false;
         ZoomLevel = 1;
         QuadsArrayLenght = 60;
-        destruidas = new bool[60];
+        destruidas = new bool[QuadsArrayLenght];
         _rnd = new System.Random();
         Tiles = new Tile[QuadsArrayLenght];
         for (int k = 0; k < QuadsArrayLenght; k++){Tiles[k] = new Tile();}
