@@ -1157,7 +1157,7 @@ public class TileSystem : MonoBehaviour
         double width = Screen.width*0.6f;
         // Height follows the victory and defeat images' aspect ratio: a 1000-pixel-wide screen
         // gives width 600 and height 172.
-        double height = width * 0.28679999709129333;
+        double height = width * 0.2868f;
         double sideMargin = Centrador.CentrarElemento(Screen.width, (int)width);
         double verticalMargin = Screen.height * 0.4f;
         double heightTextMargen = Screen.height * 0.55f;
@@ -1293,7 +1293,7 @@ public class TileSystem : MonoBehaviour
         // Height keeps the back image's aspect ratio, about 0.154 of its width. On a
         // 1000-pixel-wide screen: w = 900, h = 138, top = screen height - (138.9 + 1% of screen
         // height).
-        double height = width * 0.15428499877452850f;
+        double height = width * 0.154285f;
         int w = (int)width;
         int h = (int)height;
         int leftMargen = Centrador.CentrarElemento(Screen.width, w);
