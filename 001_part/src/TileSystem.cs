@@ -1657,7 +1657,7 @@ public class TileSystem : MonoBehaviour
             {
                 //Creación del tile
                 GameObject GO_Tile_Instance = (GameObject)
-                        Instantiate(GO_Tile, new Vector3(0 + x * 10, 0, 1 + y * 5.4811716f), GO_Tile.transform.rotation);
+                        Instantiate(GO_Tile, new Vector3(x * 10, 0, 1 + y * 5.4811716f), GO_Tile.transform.rotation);
 
                 VAR_TileSystem VARTILE = (VAR_TileSystem)GO_Tile_Instance.GetComponent("VAR_TileSystem");
                 GO_Tile_Instance.name = Tls[k].name;
@@ -1726,7 +1726,7 @@ public class TileSystem : MonoBehaviour
                 // The ZoomLevel field holds a texture index, not a map zoom. For example, y = 2
                 // and X = 4 give 2 * 6 + 3 = 15, so LoadTexture loads "Mosaico/<quality>/15".
                 // Across the grid the values run from 0 to 59.
-                Tiles[QuadsArrayLenght - 1 - k].ZoomLevel = (0 + (y * 6)) + (X - 1);
+                Tiles[QuadsArrayLenght - 1 - k].ZoomLevel = (y * 6) + (X - 1);
                 Tiles[QuadsArrayLenght - 1 - k].name = "Mosaico:" + POS.X + "," + POS.Y;
                 k++;
             }
