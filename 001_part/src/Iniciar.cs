@@ -420,27 +420,25 @@ public class Iniciar : MonoBehaviour {
 	//----------------Grupo Menú izquierda
 	void BuildGrupoMenu(){
 		
-		double sizeAnchoX = Screen.width * 0.17f;
+		double posMenuX = Screen.width * 0.17f;
 		double sizeMenuAX = Screen.width * 0.66f;
 		double sizeMenuYAlto = Screen.height * 0.1f;
 		double PosicionMenu = _gapY;
 
-		int posX = (int) sizeAnchoX;
+		int posX = (int) posMenuX;
 		int posY = (int) PosicionMenu;
 
-		// MenuAlto actually holds the width (66% of the screen) and MenuAncho holds a height. The
-		// names are swapped, and the Rect arguments follow that.
-		int MenuAlto = (int) sizeMenuAX;
-		int MenuAncho = (int) sizeMenuYAlto;
+		int MenuAncho = (int) sizeMenuAX;
+		int MenuAlto = (int) sizeMenuYAlto;
 
 
 		// Open height is four rows plus 12 px. Example: on a screen 800 px tall each row is 80, so
 		// the menu opens to 332.
-		sizeFinalMenu = (MenuAncho*4)+12;
+		sizeFinalMenu = (MenuAlto*4)+12;
 
 		// The group starts with height 0, so the menu is fully folded until the unfold animation
 		// grows it.
-		rectGrupoBotones = new Rect (posX,posY, MenuAlto, 0);
+		rectGrupoBotones = new Rect (posX,posY, MenuAncho, 0);
 	}
 
 	/// <summary>
@@ -474,11 +472,11 @@ public class Iniciar : MonoBehaviour {
 		double PosicionMenu = gap;
 
 		int _gap = (int) PosicionMenu;
-		int MenuAlto = (int) sizeMenuAX;
-		int MenuAncho = (int) sizeMenuYAlto;
+		int MenuAncho = (int) sizeMenuAX;
+		int MenuAlto = (int) sizeMenuYAlto;
 
-		_botonesSplash[0] = new Rect (0,0, MenuAlto, MenuAncho);
-		_botonesSplash[1] = new Rect (0,_gap, MenuAlto, MenuAncho);
+		_botonesSplash[0] = new Rect (0,0, MenuAncho, MenuAlto);
+		_botonesSplash[1] = new Rect (0,_gap, MenuAncho, MenuAlto);
 
 	}
 
@@ -544,15 +542,15 @@ public class Iniciar : MonoBehaviour {
 		int _gap2o3 = (int) PosicionMenu2o3;
 		int _gap3o4 = (int) PosicionMenu3o4;
 
-		int MenuAlto = (int) sizeMenuAX;
-		int MenuAncho = (int) sizeMenuYAlto;
+		int MenuAncho = (int) sizeMenuAX;
+		int MenuAlto = (int) sizeMenuYAlto;
 
 		_botonesComenzar = new Rect[4];
 		
-		_botonesComenzar[0] = new Rect (0,0, MenuAlto, MenuAncho);
-		_botonesComenzar[1] = new Rect (0,_gap, MenuAlto, MenuAncho);
-		_botonesComenzar[2] = new Rect (0,_gap2o3, MenuAlto, MenuAncho);
-		_botonesComenzar[3] = new Rect (0,_gap3o4, MenuAlto, MenuAncho);
+		_botonesComenzar[0] = new Rect (0,0, MenuAncho, MenuAlto);
+		_botonesComenzar[1] = new Rect (0,_gap, MenuAncho, MenuAlto);
+		_botonesComenzar[2] = new Rect (0,_gap2o3, MenuAncho, MenuAlto);
+		_botonesComenzar[3] = new Rect (0,_gap3o4, MenuAncho, MenuAlto);
 	}
 
 	void DrawBotonesComenzar(){
@@ -624,15 +622,15 @@ public class Iniciar : MonoBehaviour {
 		int _gap2o3 = (int) PosicionMenu2o3;
 		int _gap3o4 = (int) PosicionMenu3o4;
 
-		int MenuAlto = (int) sizeMenuAX;
-		int MenuAncho = (int) sizeMenuYAlto;
+		int MenuAncho = (int) sizeMenuAX;
+		int MenuAlto = (int) sizeMenuYAlto;
 
 		_botonesModo = new Rect[4];
 		
-		_botonesModo[0] = new Rect (0,0, MenuAlto, MenuAncho);
-		_botonesModo[1] = new Rect (0,_gap, MenuAlto, MenuAncho);
-		_botonesModo[2] = new Rect (0,_gap2o3, MenuAlto, MenuAncho);
-		_botonesModo[3] = new Rect (0,_gap3o4, MenuAlto, MenuAncho);
+		_botonesModo[0] = new Rect (0,0, MenuAncho, MenuAlto);
+		_botonesModo[1] = new Rect (0,_gap, MenuAncho, MenuAlto);
+		_botonesModo[2] = new Rect (0,_gap2o3, MenuAncho, MenuAlto);
+		_botonesModo[3] = new Rect (0,_gap3o4, MenuAncho, MenuAlto);
 	}
 
 	void DrawBotonesModo(){
@@ -712,15 +710,15 @@ public class Iniciar : MonoBehaviour {
 		int _gap2o3 = (int) PosicionMenu2o3;
 		int _gap3o4 = (int) PosicionMenu3o4;
 
-		int MenuAlto = (int) sizeMenuAX;
-		int MenuAncho = (int) sizeMenuYAlto;
+		int MenuAncho = (int) sizeMenuAX;
+		int MenuAlto = (int) sizeMenuYAlto;
 
 		_botonesOpciones = new Rect[4];
 
-		_botonesOpciones[0] = new Rect (0,0, MenuAlto, MenuAncho);
-		_botonesOpciones[1] = new Rect (0,_gap, MenuAlto, MenuAncho);
-		_botonesOpciones[2] = new Rect (0,_gap2o3, MenuAlto, MenuAncho);
-		_botonesOpciones[3] = new Rect (0,_gap3o4, MenuAlto, MenuAncho);
+		_botonesOpciones[0] = new Rect (0,0, MenuAncho, MenuAlto);
+		_botonesOpciones[1] = new Rect (0,_gap, MenuAncho, MenuAlto);
+		_botonesOpciones[2] = new Rect (0,_gap2o3, MenuAncho, MenuAlto);
+		_botonesOpciones[3] = new Rect (0,_gap3o4, MenuAncho, MenuAlto);
 	}
 
 	void DrawBotonesDificultad(){
@@ -798,13 +796,13 @@ public class Iniciar : MonoBehaviour {
 		double sizeMenuAX = Screen.width * 0.66f;
 		double sizeMenuYAlto = Screen.height * 0.18f;
 
-		int MenuAlto = (int) sizeMenuAX;
-		int MenuAncho = (int) sizeMenuYAlto;
+		int MenuAncho = (int) sizeMenuAX;
+		int MenuAlto = (int) sizeMenuYAlto;
 
 		// The offline image is half the menu width and centred in it. The return button sits under
 		// the image at one third of its height.
-		_botonInternet[0] = new Rect (MenuAlto * 0.25f,0, (int)(MenuAlto * 0.5f), MenuAncho);
-		_botonInternet[1] = new Rect (0,MenuAncho, MenuAlto, MenuAncho/3);
+		_botonInternet[0] = new Rect (MenuAncho * 0.25f,0, (int)(MenuAncho * 0.5f), MenuAlto);
+		_botonInternet[1] = new Rect (0,MenuAlto, MenuAncho, MenuAlto/3);
 	}
 
 	void DrawBotonesIntenet(){
@@ -828,34 +826,31 @@ public class Iniciar : MonoBehaviour {
 		Logo = new GUIStyle();
 		Texturizar.Do (Logo,tLogo,null);
 
-		double posX = 100;
-		double posY = 0;
+		double posYFija = 100;
+		double anchoLogo = 0;
 		double sizeY = 0;
 
 		// On screens taller than 480 px the logo is 76% of the screen width, otherwise 56%.
-		// Despite its name, posY is the logo width.
 		if(Screen.height > 480){
-			posY =  Screen.width * 0.76f;
+			anchoLogo =  Screen.width * 0.76f;
 		}else{
-			posY =  Screen.width * 0.56f;
+			anchoLogo =  Screen.width * 0.56f;
 		}
 
 		// Fixed aspect ratio for the logo height. Example: a logo 600 px wide is about 359 px
 		// tall.
-		sizeY = posY * 0.598800003528595;
+		sizeY = anchoLogo * 0.598800003528595;
 
-		int logoX = Centrador.CentrarElemento(Screen.width,(int)posY);
+		int logoX = Centrador.CentrarElemento(Screen.width,(int)anchoLogo);
 
-		// The expression (posY / Screen.height) * Screen.height reduces to posY, so the menu
-		// starts 35 px below a y equal to the logo width. The logo's top is at a fixed 100 px.
-		_gapY = 35 + ((posY / Screen.height) * Screen.height);
+		// The expression (anchoLogo / Screen.height) * Screen.height reduces to anchoLogo, so the
+		// menu starts 35 px below a y equal to the logo width. The logo's top is at a fixed 100 px.
+		_gapY = 35 + ((anchoLogo / Screen.height) * Screen.height);
 
-		int logoY = (int)posY;
+		int logoAncho = (int)anchoLogo;
 		int logoAlto = (int)sizeY;
 
-		// The Rect is built as x, 100, width, height. posX holds the fixed top and logoY holds the
-		// width.
-		_logoRect = new Rect (logoX,(int)posX,logoY,logoAlto);
+		_logoRect = new Rect (logoX,(int)posYFija,logoAncho,logoAlto);
 	}
 
 	public void DrawLogo(){
@@ -869,16 +864,16 @@ public class Iniciar : MonoBehaviour {
 		double sizeX = Screen.width * 0.10f;
 		double sizeY = sizeX * 1.48f;
 	
-		int rectAlto = (int) sizeX;
+		int annieAncho = (int) sizeX;
 		// Annie is 10% of the screen width wide and 1.48 times that tall. She sits at 85% of the
 		// width, 10% of the screen height above the menu top.
-		int rectAncho = (int) sizeY;
+		int annieAlto = (int) sizeY;
 
 		int annieX = (int)(Screen.width *0.85f);
 		int annieY = (int)(_gapY - (Screen.height*0.1f));
 
 	
-		_rectAnnie = new Rect (annieX, annieY , rectAlto, rectAncho);
+		_rectAnnie = new Rect (annieX, annieY , annieAncho, annieAlto);
 		// Decided once per scene load: she shows when the load happens in the first half of each
 		// 10-second window (seconds ending 0–4).
 		_showAnnie = ShowAnnie ();
@@ -887,8 +882,8 @@ public class Iniciar : MonoBehaviour {
 	bool ShowAnnie(){
 		bool _result = false;
 		DateTime _date = DateTime.Now;
-		int _loop = _date.Second % 10;
-		if(_loop < 5){
+		int _seg = _date.Second % 10;
+		if(_seg < 5){
 			_result = true;
 		}
 		return _result; 
@@ -984,14 +979,14 @@ public class Iniciar : MonoBehaviour {
 		double segundocuadro = Screen.width * 0.6f; 
 		double yPos = Screen.height*0.8f;
 
-		int MenuAlto = (int) sizeMenuAX;
-		int MenuAncho = (int) sizeMenuYAlto;
+		int MenuAncho = (int) sizeMenuAX;
+		int MenuAlto = (int) sizeMenuYAlto;
 		int poscuadro1 = (int)primercuadro;
 		int poscuadro2 = (int)segundocuadro;
 		int posY = (int)yPos;
 
-		_botonera[0] = new Rect (poscuadro1 , posY, MenuAlto, MenuAncho);
-		_botonera[1] = new Rect (poscuadro2, posY, MenuAlto, MenuAncho);
+		_botonera[0] = new Rect (poscuadro1 , posY, MenuAncho, MenuAlto);
+		_botonera[1] = new Rect (poscuadro2, posY, MenuAncho, MenuAlto);
 	}
 
 	void DrawBotonera(){
@@ -1080,10 +1075,9 @@ public class Iniciar : MonoBehaviour {
 		Texturizar.Do (BotonAyuda, tBotonAyuda,tBotonAyuda);
 		//Rectángulo grupo;
 		double sizeGrupoAnchoX = Screen.width * 0.7f;
-		// The help panel keeps a fixed aspect ratio to the width. Its x is 15% of the width, held
-		// in a variable named posYGrupo.
+		// The help panel keeps a fixed aspect ratio to the width. Its x is 15% of the width.
 		double sizeGrupoAltoY = sizeGrupoAnchoX * 1.65297741f;
-		double posYGrupo = Screen.width * 0.15f;
+		double posXGrupo = Screen.width * 0.15f;
 
 		//Rectángulo ayuda
 		double sizeAyudaAnchoX = sizeGrupoAnchoX * 0.9f;
@@ -1092,15 +1086,15 @@ public class Iniciar : MonoBehaviour {
 
 		int grupoAnchoX = (int)sizeGrupoAnchoX;
 		sizeGrupoAyuday = (int)sizeGrupoAltoY;
-		int grupoPosY = (int)posYGrupo;
+		int grupoPosX = (int)posXGrupo;
 
 		int ayudaAnchoX = (int) sizeAyudaAnchoX;
 		int ayudaAltoY = (int) sizeAyudaAltoY;
 
 		//---Boton Close Help
-		double posBotonCloseX = sizeGrupoAnchoX * 0.8f;
-		double sizeBotonCloseAltoY = posBotonCloseX * 0.1542849987745285f;
-		int sizeBotonCloseX = (int)posBotonCloseX;
+		double sizeBotonCloseAnchoX = sizeGrupoAnchoX * 0.8f;
+		double sizeBotonCloseAltoY = sizeBotonCloseAnchoX * 0.1542849987745285f;
+		int sizeBotonCloseX = (int)sizeBotonCloseAnchoX;
 		int sizeBotonCloseY = (int)sizeBotonCloseAltoY;
 		int posBotonCloseXFinal = Centrador.CentrarElemento(grupoAnchoX,sizeBotonCloseX);
 		// The close button is placed at the bottom of the panel with a margin of 4% of the panel
@@ -1110,7 +1104,7 @@ public class Iniciar : MonoBehaviour {
 		posicionGrupoy = (int)posAyudaY;
 
 						//x, y, ancho, alto
-		posicionGrupoAyuda = new Rect(grupoPosY, Screen.height + 1, grupoAnchoX, sizeGrupoAyuday);
+		posicionGrupoAyuda = new Rect(grupoPosX, Screen.height + 1, grupoAnchoX, sizeGrupoAyuday);
 
 						//x, y, ancho, alto
 		posicionAyuda = new Rect(0,0, grupoAnchoX, sizeGrupoAyuday);
@@ -1158,14 +1152,14 @@ public class Iniciar : MonoBehaviour {
 		Close = new GUIStyle();
 		Texturizar.Do (Close, tClose, tClose);
 
-		double posCloseX = Screen.width * 0.9f;
+		double anchoClose = Screen.width * 0.9f;
 		// The same height ratio as the help close button, at 90% of the screen width. It is
 		// centred and sits 1% of the screen height above the bottom.
-		double posCloseY = posCloseX * 0.1542849987745285f;
-		int posCloseAncho = (int)posCloseX;
-		int posCloseAlto = (int)posCloseY;
+		double altoClose = anchoClose * 0.1542849987745285f;
+		int posCloseAncho = (int)anchoClose;
+		int posCloseAlto = (int)altoClose;
 		int posXClose = Centrador.CentrarElemento(Screen.width,posCloseAncho);
-		double postYClose = (Screen.height - (posCloseY + (Screen.height * 0.01f)));
+		double postYClose = (Screen.height - (altoClose + (Screen.height * 0.01f)));
 		int posYClose = (int)postYClose;
 
 		_rectClose = new Rect(posXClose, posYClose, posCloseAncho, posCloseAlto);
@@ -1189,11 +1183,11 @@ public class Iniciar : MonoBehaviour {
 		AlgoUnlocked = new GUIStyle();
 		Texturizar.Do (AlgoUnlocked, tUnlockChallenge, null);
 
-		double _rxBox = Screen.width * 0.8f;
-		double _ryBox = _rxBox * 0.4587149918079376;
+		double sizeX = Screen.width * 0.8f;
+		double sizeY = sizeX * 0.4587149918079376;
 
-		int _bordSx = (int)_rxBox;
-		int _bordSy = (int)_ryBox;
+		int _sizeX = (int)sizeX;
+		int _sizeY = (int)sizeY;
 
 		// The banner starts just off the right edge and slides left until it reaches
 		// -Screen.width.
@@ -1202,7 +1196,7 @@ public class Iniciar : MonoBehaviour {
 
 		_sizeFinalUnlock = -Screen.width;
 
-		_algoUnlocked = new Rect (_posX,_posY, _bordSx, _bordSy);
+		_algoUnlocked = new Rect (_posX,_posY, _sizeX, _sizeY);
 	}
 
 	//-------------Dibuja algo unlocked------------------
