@@ -257,13 +257,13 @@ public class Achievements : MonoBehaviour
     /// </summary>
     private void CheckChallenge()
     {
-        bool TodosConPuntosQuad = false;
-        TodosConPuntosQuad = Game.GameState.TouchPointOne && Game.GameState.TouchPointTwo;
-        TodosConPuntosQuad &= Game.GameState.TouchPointThree && Game.GameState.TouchPointQuad;
-        TodosConPuntosQuad &= Game.GameState.TouchPointFive && Game.GameState.TouchPointSix;
-        TodosConPuntosQuad &= Game.GameState.TouchPointSeven;
+        bool todosLosPuntos = false;
+        todosLosPuntos = Game.GameState.TouchPointOne && Game.GameState.TouchPointTwo;
+        todosLosPuntos &= Game.GameState.TouchPointThree && Game.GameState.TouchPointQuad;
+        todosLosPuntos &= Game.GameState.TouchPointFive && Game.GameState.TouchPointSix;
+        todosLosPuntos &= Game.GameState.TouchPointSeven;
 
-        if (TodosConPuntosQuad)
+        if (todosLosPuntos)
         {
             // The state flag, the status update and the request flag are all set together. Once
             // ChallengeSevenPoints is true, Annie is no longer drawn.
@@ -279,7 +279,7 @@ public class Achievements : MonoBehaviour
                 _rectContenedorIzquierda, _rectContenedorIzquierdaFull, _rectContenedorDerecha, _rectContenedorDerechaFull;
 
     //Es el valor en Y para replegar la pantalla
-    private int _rectAColapsar;
+    private int _yAColapsar;
 
     private GUIStyle Close, Back, BMenos, BMas, General, Games, Score, Lore, Challenge, TituloSeccion;
 
@@ -320,24 +320,24 @@ public class Achievements : MonoBehaviour
         TituloSeccion = titulo1;
 
         //Titulo de Achievements
-        float _xTitulo1 = 0, _anchoTitulo = Screen.width * 0.8f, _largoTitulo = _anchoTitulo * 0.1162f;
+        float _yTitulo = 0, _anchoTitulo = Screen.width * 0.8f, _largoTitulo = _anchoTitulo * 0.1162f;
         float _anchoInicioContenedor = Screen.width * 0.9f;
         int _anchoTituloFinal = (int)_anchoInicioContenedor;
         // The title is centred inside a strip 90% of the screen wide, and its height is 0.1162
         // times its width. For example, a 1080-wide screen gives an 864x100 title at x = 54.
-        int _yTitulo1 = Centrador.CentrarElemento(_anchoTituloFinal, (int)_anchoTitulo);
-        _tituloElemento = new Rect(_yTitulo1, (int)_xTitulo1, (int)_anchoTitulo, (int)_largoTitulo);
+        int _xTitulo = Centrador.CentrarElemento(_anchoTituloFinal, (int)_anchoTitulo);
+        _tituloElemento = new Rect(_xTitulo, (int)_yTitulo, (int)_anchoTitulo, (int)_largoTitulo);
 
 
         //Contenedor
         float _yInicioContenedor, _largoInicioContenedor = Screen.height * 0.7f;
         _yInicioContenedor = Screen.height * 0.12f;
-        int _yContenedorFinal = Centrador.CentrarElemento(Screen.width, (int)_anchoInicioContenedor);
+        int _xContenedorFinal = Centrador.CentrarElemento(Screen.width, (int)_anchoInicioContenedor);
 
-        _rectContenedor = new Rect(_yContenedorFinal, (int)_yInicioContenedor, (int)_anchoInicioContenedor, (int)_largoInicioContenedor);
+        _rectContenedor = new Rect(_xContenedorFinal, (int)_yInicioContenedor, (int)_anchoInicioContenedor, (int)_largoInicioContenedor);
         // The Full copies hold the rest layout. The animations change the working rects and use
         // these copies as targets and as reset values.
-        _rectContenedorFull = new Rect(_yContenedorFinal, (int)_yInicioContenedor, (int)_anchoInicioContenedor, (int)_largoInicioContenedor);
+        _rectContenedorFull = new Rect(_xContenedorFinal, (int)_yInicioContenedor, (int)_anchoInicioContenedor, (int)_largoInicioContenedor);
 
         //Contenedor Interior
         _rectContenedorInterior = new Rect(0, (int)_yInicioContenedor - (int)_largoTitulo, (int)_anchoInicioContenedor, (int)_largoInicioContenedor + (int)_largoTitulo);
@@ -352,11 +352,11 @@ public class Achievements : MonoBehaviour
         _rectContenedorDerechaFull = new Rect(0 + (int)_anchoInicioContenedor, (int)_yInicioContenedor - (int)_largoTitulo, (int)_anchoInicioContenedor, (int)_largoInicioContenedor);
 
         //BOTON CLOSE
-        float _xInicioBoton = _largoInicioContenedor + (int)_yInicioContenedor + Screen.height * 0.05f, _anchoBoton = Screen.width * 0.54f, _largoBoton = Screen.height * 0.06f;
+        float _yInicioBoton = _largoInicioContenedor + (int)_yInicioContenedor + Screen.height * 0.05f, _anchoBoton = Screen.width * 0.54f, _largoBoton = Screen.height * 0.06f;
 
-        int _yBoton = Centrador.CentrarElemento((int)Screen.width, (int)_anchoBoton);
+        int _xBoton = Centrador.CentrarElemento((int)Screen.width, (int)_anchoBoton);
 
-        _rectBotonClose = new Rect(_yBoton, (int)_xInicioBoton, (int)_anchoBoton, (int)_largoBoton);
+        _rectBotonClose = new Rect(_xBoton, (int)_yInicioBoton, (int)_anchoBoton, (int)_largoBoton);
 
         //Boton Menos y Mas
         float _Ancho2 = Screen.width * 0.2f, _largo2 = _Ancho2 * 0.3417f;
@@ -364,11 +364,11 @@ public class Achievements : MonoBehaviour
         // The minus button sits at 2% of the width from the left edge. The plus button starts 1%
         // of the width past the right end of the Close button. Both sit 1% of the height lower
         // than Close.
-        float _inicioX2 = (int)_xInicioBoton + (int)(Screen.height * 0.01f),
-            _anchoInicio2 = Screen.width * 0.02f, _anchoInicio3 = _anchoBoton + _yBoton + (int)(Screen.width * 0.01f);
+        float _inicioY2 = (int)_yInicioBoton + (int)(Screen.height * 0.01f),
+            _anchoInicio2 = Screen.width * 0.02f, _anchoInicio3 = _anchoBoton + _xBoton + (int)(Screen.width * 0.01f);
 
-        _rectBotonMenos = new Rect((int)_anchoInicio2, (int)_inicioX2, (int)_Ancho2, (int)_largo2);
-        _rectBotonMas = new Rect((int)_anchoInicio3, (int)_inicioX2, (int)_Ancho2, (int)_largo2);
+        _rectBotonMenos = new Rect((int)_anchoInicio2, (int)_inicioY2, (int)_Ancho2, (int)_largo2);
+        _rectBotonMas = new Rect((int)_anchoInicio3, (int)_inicioY2, (int)_Ancho2, (int)_largo2);
 
         // Every category starts on its first page.
         _paginaLogro = 0;
@@ -417,7 +417,7 @@ public class Achievements : MonoBehaviour
             PlayAtras();
 
             //Volver a dibujar la primera pantalla
-            newtitulo1 = tTAhchivements;
+            newtitulo1 = TituloAchievements;
             // The menu title is restored when the collapse ends, through SwapearBooleanos.
             _drawFirstScreenNew = true;
             _drawSecondScreenNew = false;
@@ -427,7 +427,7 @@ public class Achievements : MonoBehaviour
 
             // The collapse goes to the row the user opened, so going back reverses the same
             // motion.
-            PreEjecutarReplegado(_rectAColapsar);
+            PreEjecutarReplegado(_yAColapsar);
         }
 
         // The paging buttons exist only while a category's pages are shown.
@@ -454,9 +454,9 @@ public class Achievements : MonoBehaviour
         // height. For example, a height of 1920 gives a row 115 tall and a step of 143.
         float _anchoElemento1 = Screen.width * 0.66f, _largoElemento1 = Screen.height * 0.06f;
 
-        int _yElemento1 = Centrador.CentrarElemento((int)_rectContenedorInterior.width, (int)_anchoElemento1),
+        int _xElemento1 = Centrador.CentrarElemento((int)_rectContenedorInterior.width, (int)_anchoElemento1),
             _espacioElementos = (int)_largoElemento1 + (int)(Screen.height * 0.015f),
-            _xInicialTitulo1 = (int)(Screen.height * 0.02f),
+            _yInicialElemento1 = (int)(Screen.height * 0.02f),
             _middle = (int)(_rectContenedor.y + _tituloElemento.height);
 
         _elementos = new Rect[5];
@@ -464,7 +464,7 @@ public class Achievements : MonoBehaviour
 
         for (int x = 0; x < 5; x++)
         {
-            _elementos[x] = new Rect(_yElemento1, _xInicialTitulo1 + (_espacioElementos * x), (int)_anchoElemento1, (int)_largoElemento1);
+            _elementos[x] = new Rect(_xElemento1, _yInicialElemento1 + (_espacioElementos * x), (int)_anchoElemento1, (int)_largoElemento1);
             _elementosMiddle[x] = _middle + (_espacioElementos * x);
         }
     }
@@ -491,8 +491,8 @@ public class Achievements : MonoBehaviour
                 _drawFirstScreenNew = false;
                 _drawSecondScreenNew = true;
 
-                _rectAColapsar = _elementosMiddle[0];
-                newtitulo1 = tTGeneral;
+                _yAColapsar = _elementosMiddle[0];
+                newtitulo1 = TituloGeneral;
                 PreEjecutarReplegado(_elementosMiddle[0]);
             }
 
@@ -509,8 +509,8 @@ public class Achievements : MonoBehaviour
                 _drawFirstScreenNew = false;
                 _drawSecondScreenNew = true;
 
-                _rectAColapsar = _elementosMiddle[1];
-                newtitulo1 = tTGames;
+                _yAColapsar = _elementosMiddle[1];
+                newtitulo1 = TituloGames;
                 PreEjecutarReplegado(_elementosMiddle[1]);
             }
 
@@ -527,8 +527,8 @@ public class Achievements : MonoBehaviour
                 _drawFirstScreenNew = false;
                 _drawSecondScreenNew = true;
 
-                _rectAColapsar = _elementosMiddle[2];
-                newtitulo1 = tTScore;
+                _yAColapsar = _elementosMiddle[2];
+                newtitulo1 = TituloScore;
                 PreEjecutarReplegado(_elementosMiddle[2]);
             }
 
@@ -545,8 +545,8 @@ public class Achievements : MonoBehaviour
                 _drawFirstScreenNew = false;
                 _drawSecondScreenNew = true;
 
-                _rectAColapsar = _elementosMiddle[3];
-                newtitulo1 = tTLore;
+                _yAColapsar = _elementosMiddle[3];
+                newtitulo1 = TituloLore;
                 PreEjecutarReplegado(_elementosMiddle[3]);
             }
 
@@ -563,8 +563,8 @@ public class Achievements : MonoBehaviour
                 _drawFirstScreenNew = false;
                 _drawSecondScreenNew = true;
 
-                _rectAColapsar = _elementosMiddle[4];
-                newtitulo1 = tTChallenge;
+                _yAColapsar = _elementosMiddle[4];
+                newtitulo1 = TituloChallenge;
                 PreEjecutarReplegado(_elementosMiddle[4]);
             }
         }
@@ -586,23 +586,23 @@ public class Achievements : MonoBehaviour
 
             int _ancho = (int)_rectContenedorFull.width, _alto = (int)_largoPlate;
 
-            int _numPaginas = _listadoADibujar.RemPaginasListado;
+            int _restoPaginas = _listadoADibujar.RemPaginasListado;
 
             //Dependiendo de si tiene residuo el listado lo arma de una u otra forma
-            if (_numPaginas == 0)
-                _maxLogro = _listadoADibujar.NumPaginasListado;
+            if (_restoPaginas == 0)
+                _totalPaginas = _listadoADibujar.NumPaginasListado;
             else
-                _maxLogro = _listadoADibujar.NumPaginasListado + 1;
+                _totalPaginas = _listadoADibujar.NumPaginasListado + 1;
 
-            _logros = new APlate[_maxLogro];
+            _logros = new APlate[_totalPaginas];
 
             //Esto es en caso de que no haya logros ganados o no se sepa cuantos hay ganados
-            if (_maxLogro == 0)
+            if (_totalPaginas == 0)
             {
                 // A category with no achievements shows one empty page.
-                _maxLogro = 1;
-                _logros = new APlate[_maxLogro];
-                switch (_numPaginas)
+                _totalPaginas = 1;
+                _logros = new APlate[_totalPaginas];
+                switch (_restoPaginas)
                 {
                     case 0:
                         _logros[0] = new UnPlate();
@@ -622,42 +622,42 @@ public class Achievements : MonoBehaviour
             //Aqui se supone que hay mas de una página para mostrar
             else
             {
-                int _x = 0, _y = 0, _z = 0;
+                int _indiceTop = 0, _indiceMid = 0, _indiceBot = 0;
 
                 // Every page before the last holds three achievements, starting at index 3*i.
-                for (int i = 0; i < _maxLogro - 1; i++)
+                for (int i = 0; i < _totalPaginas - 1; i++)
                 {
-                    _x = 3 * i;
-                    _y = _x + 1;
-                    _z = _y + 1;
+                    _indiceTop = 3 * i;
+                    _indiceMid = _indiceTop + 1;
+                    _indiceBot = _indiceMid + 1;
 
                     _logros[i] = new TresPlates(_alto, _ancho,
-                                                _listadoADibujar.Logros[_x], _listadoADibujar.Logros[_y], _listadoADibujar.Logros[_z],
+                                                _listadoADibujar.Logros[_indiceTop], _listadoADibujar.Logros[_indiceMid], _listadoADibujar.Logros[_indiceBot],
                                                 LetraGrande, LetraPequena);
                 }
 
-                _x = 3 * (_maxLogro - 1);
-                _y = _x + 1;
-                _z = _y + 1;
+                _indiceTop = 3 * (_totalPaginas - 1);
+                _indiceMid = _indiceTop + 1;
+                _indiceBot = _indiceMid + 1;
 
                 // The remainder decides whether the last page holds one, two or three
                 // achievements.
-                switch (_numPaginas)
+                switch (_restoPaginas)
                 {
                     case 0:
-                        _logros[_maxLogro - 1] = new TresPlates(_alto, _ancho,
-                                        _listadoADibujar.Logros[_x], _listadoADibujar.Logros[_y], _listadoADibujar.Logros[_z],
+                        _logros[_totalPaginas - 1] = new TresPlates(_alto, _ancho,
+                                        _listadoADibujar.Logros[_indiceTop], _listadoADibujar.Logros[_indiceMid], _listadoADibujar.Logros[_indiceBot],
                                         LetraGrande, LetraPequena);
                         break;
 
                     case 1:
-                        _logros[_maxLogro - 1] = new UnPlate(_alto, _ancho,
-                                        _listadoADibujar.Logros[_x], LetraGrande, LetraPequena);
+                        _logros[_totalPaginas - 1] = new UnPlate(_alto, _ancho,
+                                        _listadoADibujar.Logros[_indiceTop], LetraGrande, LetraPequena);
                         break;
 
                     case 2:
-                        _logros[_maxLogro - 1] = new DosPlates(_alto, _ancho,
-                _listadoADibujar.Logros[_x], _listadoADibujar.Logros[_y], LetraGrande, LetraPequena);
+                        _logros[_totalPaginas - 1] = new DosPlates(_alto, _ancho,
+                _listadoADibujar.Logros[_indiceTop], _listadoADibujar.Logros[_indiceMid], LetraGrande, LetraPequena);
                         break;
                 }
             }
@@ -671,23 +671,23 @@ public class Achievements : MonoBehaviour
     // ========= SEGUNDA PANTALLA ==============
     private void BuildSecondScreen()
     {
-        tTAhchivements = new GUIStyle();
-        Texturizar.Do(tTAhchivements, tAchievements);
+        TituloAchievements = new GUIStyle();
+        Texturizar.Do(TituloAchievements, tAchievements);
 
-        tTGeneral = new GUIStyle();
-        Texturizar.Do(tTGeneral, ttGeneral);
+        TituloGeneral = new GUIStyle();
+        Texturizar.Do(TituloGeneral, ttGeneral);
 
-        tTGames = new GUIStyle();
-        Texturizar.Do(tTGames, ttGames);
+        TituloGames = new GUIStyle();
+        Texturizar.Do(TituloGames, ttGames);
 
-        tTScore = new GUIStyle();
-        Texturizar.Do(tTScore, ttScore);
+        TituloScore = new GUIStyle();
+        Texturizar.Do(TituloScore, ttScore);
 
-        tTLore = new GUIStyle();
-        Texturizar.Do(tTLore, ttLore);
+        TituloLore = new GUIStyle();
+        Texturizar.Do(TituloLore, ttLore);
 
-        tTChallenge = new GUIStyle();
-        Texturizar.Do(tTChallenge, ttChallenge);
+        TituloChallenge = new GUIStyle();
+        Texturizar.Do(TituloChallenge, ttChallenge);
 
     }
 
@@ -741,7 +741,7 @@ public class Achievements : MonoBehaviour
     {
         // Moves to the next page and wraps from the last page back to the first. The new page
         // enters from the right.
-        if (_paginaLogro != _maxLogro - 1)
+        if (_paginaLogro != _totalPaginas - 1)
         {
             _paginaLogroNew = _paginaLogro + 1;
             platesNew = _logros[_paginaLogroNew];
@@ -792,7 +792,7 @@ public class Achievements : MonoBehaviour
         }
         else
         {
-            _paginaLogroNew = _maxLogro - 1;
+            _paginaLogroNew = _totalPaginas - 1;
             platesNew = _logros[_paginaLogroNew];
 
             platesIzquierda = _logros[_paginaLogroNew];
@@ -1026,11 +1026,11 @@ public class Achievements : MonoBehaviour
 
     private APlate plates, platesNew, platesDerecha, platesIzquierda;
 
-    private GUIStyle tTAhchivements, tTGeneral, tTGames, tTScore, tTLore, tTChallenge;
+    private GUIStyle TituloAchievements, TituloGeneral, TituloGames, TituloScore, TituloLore, TituloChallenge;
 
     /// <summary>
-    /// _paginaLogro is the page shown, from 0 to _maxLogro - 1. _paginaLogroNew is the page being
-    /// brought in until SwapPlates runs.
+    /// _paginaLogro is the page shown, from 0 to _totalPaginas - 1. _paginaLogroNew is the page
+    /// being brought in until SwapPlates runs.
     /// </summary>
-    private int _maxLogro, _paginaLogroNew, _paginaLogro;
+    private int _totalPaginas, _paginaLogroNew, _paginaLogro;
 }
