@@ -142,9 +142,9 @@ public class Config : MonoBehaviour {
 	private void BuildAnnie(){
 		Annie = new GUIStyle ();
 		Texturizar.Do (Annie, tAnnie,null);
-		double tamy = Screen.width * 0.1f;
-		double tamx = tamy * 1.48f;
-		_rectAnnie = new Rect ((int)(Screen.width*0.45f), (int)(Screen.height*0.65f), (int)tamy, (int)tamx);
+		double tamx = Screen.width * 0.1f;
+		double tamy = tamx * 1.48f;
+		_rectAnnie = new Rect ((int)(Screen.width*0.45f), (int)(Screen.height*0.65f), (int)tamx, (int)tamy);
 		_showAnnie = System.DateTime.Now.Second % 10 < 5;
 	}
 
@@ -167,13 +167,13 @@ public class Config : MonoBehaviour {
 	}
 
 	private void CheckChallenge (){
-		bool condition1 = false;
-		condition1  = Game.GameState.TouchPointOne && Game.GameState.TouchPointTwo;
-		condition1 &= (Game.GameState.TouchPointThree && Game.GameState.TouchPointQuad);
-		condition1 &= (Game.GameState.TouchPointFive && Game.GameState.TouchPointSix);
-		condition1 &= Game.GameState.TouchPointSeven;
+		bool todosLosPuntos = false;
+		todosLosPuntos  = Game.GameState.TouchPointOne && Game.GameState.TouchPointTwo;
+		todosLosPuntos &= (Game.GameState.TouchPointThree && Game.GameState.TouchPointQuad);
+		todosLosPuntos &= (Game.GameState.TouchPointFive && Game.GameState.TouchPointSix);
+		todosLosPuntos &= Game.GameState.TouchPointSeven;
 
-		if (condition1) {
+		if (todosLosPuntos) {
 			Game.GameState.ChallengeSevenPoints = true;
 			Game.UpdateStatusChallenge ();
 			Peticiones.ChallengeCompleted = true;
