@@ -5,10 +5,10 @@ public static class Centrador
 	public static int CentrarElemento(int  tamContenedor, int tamElemento)
 	{
 		// Integer halves round down: a container of 101 and an element of 50 give 50 - 25 = 25.
-		double vecContenedor = tamContenedor / 2;
-		double vecElemento = tamElemento / 2; 
+		double mitadContenedor = tamContenedor / 2;
+		double mitadElemento = tamElemento / 2; 
 		
-		double tamFinal = vecContenedor- vecElemento;
+		double tamFinal = mitadContenedor- mitadElemento;
 	
 		return (int)tamFinal;
 	}
