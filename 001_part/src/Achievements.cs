@@ -222,9 +222,7 @@ public class Achievements : MonoBehaviour
 
         // Annie is shown only when the last digit of the clock's seconds at load time is 0 to 4.
         // This gives roughly a half chance on each visit.
-        System.DateTime _actual = System.DateTime.Now;
-
-        int _seg = _actual.Second % 10;
+        int _seg = System.DateTime.Now.Second % 10;
         if (_seg < 5)
         {
             _show = true;
@@ -257,8 +255,7 @@ public class Achievements : MonoBehaviour
     /// </summary>
     private void CheckChallenge()
     {
-        bool todosLosPuntos = false;
-        todosLosPuntos = Game.GameState.TouchPointOne && Game.GameState.TouchPointTwo;
+        bool todosLosPuntos = Game.GameState.TouchPointOne && Game.GameState.TouchPointTwo;
         todosLosPuntos &= Game.GameState.TouchPointThree && Game.GameState.TouchPointQuad;
         todosLosPuntos &= Game.GameState.TouchPointFive && Game.GameState.TouchPointSix;
         todosLosPuntos &= Game.GameState.TouchPointSeven;
@@ -354,7 +351,7 @@ public class Achievements : MonoBehaviour
         //BOTON CLOSE
         float _yInicioBoton = _largoInicioContenedor + (int)_yInicioContenedor + Screen.height * 0.05f, _anchoBoton = Screen.width * 0.54f, _largoBoton = Screen.height * 0.06f;
 
-        int _xBoton = Centrador.CentrarElemento((int)Screen.width, (int)_anchoBoton);
+        int _xBoton = Centrador.CentrarElemento(Screen.width, (int)_anchoBoton);
 
         _rectBotonClose = new Rect(_xBoton, (int)_yInicioBoton, (int)_anchoBoton, (int)_largoBoton);
 

@@ -41,9 +41,7 @@ public class Actualizacion : MonoBehaviour {
 		
         while (!www.isDone) {}
 		
-		string errcode = www.error;
-		
-		if (errcode != null)
+		if (www.error != null)
 			{
 			if (www.error.Contains("404"))
 				{

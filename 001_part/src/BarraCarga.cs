@@ -108,8 +108,7 @@ public class BarraCarga
             if(Actual<0){percentBar = 0;}
             else if (Actual>Tope) { percentBar = 1; }
 
-            float nuevoX = sizeBarra.x * percentBar;
-            posBarra.width = nuevoX;
+            posBarra.width = sizeBarra.x * percentBar;
         }
 
         // The front layer is drawn last so it covers the fill.

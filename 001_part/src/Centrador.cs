@@ -8,9 +8,7 @@ public static class Centrador
 		double mitadContenedor = tamContenedor / 2;
 		double mitadElemento = tamElemento / 2; 
 		
-		double tamFinal = mitadContenedor- mitadElemento;
-	
-		return (int)tamFinal;
+		return (int)(mitadContenedor - mitadElemento);
 	}
 
 }

@@ -167,8 +167,7 @@ public class Config : MonoBehaviour {
 	}
 
 	private void CheckChallenge (){
-		bool todosLosPuntos = false;
-		todosLosPuntos  = Game.GameState.TouchPointOne && Game.GameState.TouchPointTwo;
+		bool todosLosPuntos = Game.GameState.TouchPointOne && Game.GameState.TouchPointTwo;
 		todosLosPuntos &= (Game.GameState.TouchPointThree && Game.GameState.TouchPointQuad);
 		todosLosPuntos &= (Game.GameState.TouchPointFive && Game.GameState.TouchPointSix);
 		todosLosPuntos &= Game.GameState.TouchPointSeven;

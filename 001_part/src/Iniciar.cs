@@ -423,10 +423,9 @@ public class Iniciar : MonoBehaviour {
 		double posMenuX = Screen.width * 0.17f;
 		double sizeMenuAX = Screen.width * 0.66f;
 		double sizeMenuYAlto = Screen.height * 0.1f;
-		double PosicionMenu = _gapY;
 
 		int posX = (int) posMenuX;
-		int posY = (int) PosicionMenu;
+		int posY = (int) _gapY;
 
 		int MenuAncho = (int) sizeMenuAX;
 		int MenuAlto = (int) sizeMenuYAlto;
@@ -469,9 +468,8 @@ public class Iniciar : MonoBehaviour {
 		// The next row starts 3 px below the previous one. Example: on a screen 800 px tall rows
 		// are 48 px high at y 0 and 51.
 		double gap = sizeMenuYAlto + 3;
-		double PosicionMenu = gap;
 
-		int _gap = (int) PosicionMenu;
+		int _gap = (int) gap;
 		int MenuAncho = (int) sizeMenuAX;
 		int MenuAlto = (int) sizeMenuYAlto;
 
@@ -534,13 +532,10 @@ public class Iniciar : MonoBehaviour {
 		double gap = sizeMenuYAlto + 3;
 		double gap2o3 = (sizeMenuYAlto + 3) * 2;
 		double gap3o4 = (sizeMenuYAlto + 3) * 3;
-		double PosicionMenu = gap;
-		double PosicionMenu2o3 = gap2o3;
-		double PosicionMenu3o4 = gap3o4;
 		
-		int _gap = (int) PosicionMenu;
-		int _gap2o3 = (int) PosicionMenu2o3;
-		int _gap3o4 = (int) PosicionMenu3o4;
+		int _gap = (int) gap;
+		int _gap2o3 = (int) gap2o3;
+		int _gap3o4 = (int) gap3o4;
 
 		int MenuAncho = (int) sizeMenuAX;
 		int MenuAlto = (int) sizeMenuYAlto;
@@ -614,13 +609,10 @@ public class Iniciar : MonoBehaviour {
 		double gap = sizeMenuYAlto + 3;
 		double gap2o3 = (sizeMenuYAlto + 3) * 2;
 		double gap3o4 = (sizeMenuYAlto + 3) * 3;
-		double PosicionMenu = gap;
-		double PosicionMenu2o3 = gap2o3;
-		double PosicionMenu3o4 = gap3o4;
 		
-		int _gap = (int) PosicionMenu;
-		int _gap2o3 = (int) PosicionMenu2o3;
-		int _gap3o4 = (int) PosicionMenu3o4;
+		int _gap = (int) gap;
+		int _gap2o3 = (int) gap2o3;
+		int _gap3o4 = (int) gap3o4;
 
 		int MenuAncho = (int) sizeMenuAX;
 		int MenuAlto = (int) sizeMenuYAlto;
@@ -702,13 +694,10 @@ public class Iniciar : MonoBehaviour {
 		double gap = sizeMenuYAlto + 3;
 		double gap2o3 = (sizeMenuYAlto + 3) * 2;
 		double gap3o4 = (sizeMenuYAlto + 3) * 3;
-		double PosicionMenu = gap;
-		double PosicionMenu2o3 = gap2o3;
-		double PosicionMenu3o4 = gap3o4;
 		
-		int _gap = (int) PosicionMenu;
-		int _gap2o3 = (int) PosicionMenu2o3;
-		int _gap3o4 = (int) PosicionMenu3o4;
+		int _gap = (int) gap;
+		int _gap2o3 = (int) gap2o3;
+		int _gap3o4 = (int) gap3o4;
 
 		int MenuAncho = (int) sizeMenuAX;
 		int MenuAlto = (int) sizeMenuYAlto;
@@ -881,8 +870,7 @@ public class Iniciar : MonoBehaviour {
 
 	bool ShowAnnie(){
 		bool _result = false;
-		DateTime _date = DateTime.Now;
-		int _seg = _date.Second % 10;
+		int _seg = DateTime.Now.Second % 10;
 		if(_seg < 5){
 			_result = true;
 		}
@@ -908,8 +896,7 @@ public class Iniciar : MonoBehaviour {
 	/// others elsewhere. Completion sets ChallengeCompleted, which starts the banner slide.
 	/// </summary>
 	private void CheckChallenge(){
-		bool _done = false;
-		_done = Game.GameState.TouchPointOne && Game.GameState.TouchPointTwo;
+		bool _done = Game.GameState.TouchPointOne && Game.GameState.TouchPointTwo;
 		_done = _done && Game.GameState.TouchPointThree && Game.GameState.TouchPointQuad;
 		_done = _done && Game.GameState.TouchPointFive && Game.GameState.TouchPointSix;
 		_done = _done && Game.GameState.TouchPointSeven;
@@ -1159,8 +1146,7 @@ public class Iniciar : MonoBehaviour {
 		int posCloseAncho = (int)anchoClose;
 		int posCloseAlto = (int)altoClose;
 		int posXClose = Centrador.CentrarElemento(Screen.width,posCloseAncho);
-		double postYClose = (Screen.height - (altoClose + (Screen.height * 0.01f)));
-		int posYClose = (int)postYClose;
+		int posYClose = (int)(Screen.height - (altoClose + (Screen.height * 0.01f)));
 
 		_rectClose = new Rect(posXClose, posYClose, posCloseAncho, posCloseAlto);
 	}

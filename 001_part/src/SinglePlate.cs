@@ -57,12 +57,11 @@ public class SinglePlate {
 	/// scaled from a 432-pixel-wide design, e.g. a 540 container gives 432 wide and a scale of 1.0.
 	/// </summary>
 	public SinglePlate(int top, int tamPlatex, Logro logro, GUIStyle letraGrande, GUIStyle letraPequena){
-		int anchoContenedor = tamPlatex;
 		int anchoOriginal = 432;
 		int anchoPlate = (int)(tamPlatex * 0.8f);
 		float escala = (float)anchoPlate / (float)anchoOriginal;
 		_top = top;
-		_left = Centrador.CentrarElemento(anchoContenedor, anchoPlate);
+		_left = Centrador.CentrarElemento(tamPlatex, anchoPlate);
 		_escala = escala;
 		_letraGrande = letraGrande;
 		_letraPequena = letraPequena;
