@@ -828,7 +828,7 @@ public class Iniciar : MonoBehaviour {
 
 		// Fixed aspect ratio for the logo height. Example: a logo 600 px wide is about 359 px
 		// tall.
-		sizeY = anchoLogo * 0.598800003528595;
+		sizeY = anchoLogo * 0.5988f;
 
 		int logoX = Centrador.CentrarElemento(Screen.width,(int)anchoLogo);
 
@@ -1080,7 +1080,7 @@ public class Iniciar : MonoBehaviour {
 
 		//---Boton Close Help
 		double sizeBotonCloseAnchoX = sizeGrupoAnchoX * 0.8f;
-		double sizeBotonCloseAltoY = sizeBotonCloseAnchoX * 0.1542849987745285f;
+		double sizeBotonCloseAltoY = sizeBotonCloseAnchoX * 0.154285f;
 		int sizeBotonCloseX = (int)sizeBotonCloseAnchoX;
 		int sizeBotonCloseY = (int)sizeBotonCloseAltoY;
 		int posBotonCloseXFinal = Centrador.CentrarElemento(grupoAnchoX,sizeBotonCloseX);
@@ -1142,7 +1142,7 @@ public class Iniciar : MonoBehaviour {
 		double anchoClose = Screen.width * 0.9f;
 		// The same height ratio as the help close button, at 90% of the screen width. It is
 		// centred and sits 1% of the screen height above the bottom.
-		double altoClose = anchoClose * 0.1542849987745285f;
+		double altoClose = anchoClose * 0.154285f;
 		int posCloseAncho = (int)anchoClose;
 		int posCloseAlto = (int)altoClose;
 		int posXClose = Centrador.CentrarElemento(Screen.width,posCloseAncho);
@@ -1170,7 +1170,7 @@ public class Iniciar : MonoBehaviour {
 		Texturizar.Do (AlgoUnlocked, tUnlockChallenge, null);
 
 		double sizeX = Screen.width * 0.8f;
-		double sizeY = sizeX * 0.4587149918079376;
+		double sizeY = sizeX * 0.458715f;
 
 		int _sizeX = (int)sizeX;
 		int _sizeY = (int)sizeY;
