@@ -71,7 +71,7 @@ public class Finalizar : MonoBehaviour
     
     private bool _unlock = false;
     private bool _rosco = false;
-    private bool _nothingToSay = false;
+    private bool _somethingToSay = false;
 
     private int _modoAnterior;
 
@@ -690,11 +690,11 @@ public class Finalizar : MonoBehaviour
         // counter is drawn only while that pool is not empty.
         if (_modoAnterior == 0)
         {
-            _nothingToSay = Game.GameState.AvailablePortrait.Count != 0;
+            _somethingToSay = Game.GameState.AvailablePortrait.Count != 0;
         }
         else
         {
-            _nothingToSay = Game.GameState.AvailableLoading.Count != 0;
+            _somethingToSay = Game.GameState.AvailableLoading.Count != 0;
         }
     }
 
@@ -706,7 +706,7 @@ public class Finalizar : MonoBehaviour
         {
             GUI.Label(_rectTextos[2], string.Empty, Congratulations);
             GUI.Label(_rectTextos[3], string.Empty, chapaLogro);
-            if (_nothingToSay)
+            if (_somethingToSay)
             {
                 GUI.Label(_rectTextos[4], string.Empty, unlockBarra1);
                 if (_modoAnterior != 0)
