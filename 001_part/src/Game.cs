@@ -60,12 +60,12 @@ public static class Game {
     /// </summary>
     private static void PurgarApp()
     {
-        DirectoryInfo chica = new DirectoryInfo(Application.persistentDataPath);
-        DirectoryInfo[] dirabye = chica.GetDirectories();
-        foreach (DirectoryInfo di in dirabye)
+        DirectoryInfo directorio = new DirectoryInfo(Application.persistentDataPath);
+        DirectoryInfo[] subdirectorios = directorio.GetDirectories();
+        foreach (DirectoryInfo di in subdirectorios)
             di.Delete(true);
-        FileInfo[] abye = chica.GetFiles();
-        foreach (FileInfo fi in abye)
+        FileInfo[] ficheros = directorio.GetFiles();
+        foreach (FileInfo fi in ficheros)
             fi.Delete();
     }
     //@CAMBIO: Función que te deja cargar los diferentes listados del juego, para poder trabajar con ellos
@@ -186,8 +186,7 @@ public static class Game {
                 _listadoChampions = update.ListChampions;
                 _listadoChampions.GuardarFicheroCifrado(_ficheroChampions);
                 _gameState.AvailablePortrait = _listadoChampions.FillAvailablePortraits(_gameState.UnlockedPortrait);
-                List<int> score = _gameState.Unlocked;
-                _gameState.AvailableLoading = _listadoChampions.AvailableForClasicMode(_gameState.UnlockedPortrait, score);
+                _gameState.AvailableLoading = _listadoChampions.AvailableForClasicMode(_gameState.UnlockedPortrait, _gameState.Unlocked);
                 _gameState.GuardarFicheroCifrado(_ficheroAchivements);
             }
             // With no user file, achievements start from the bundled "logros" asset and are saved
@@ -340,31 +339,31 @@ public static class Game {
     //Para ver si un integer es igual a los insertados. Match the integer [0-n] passed with the integer in the positions 0-4
     public static bool YaUsado(int puntero)
 	{
-		bool flag = false;
+		bool usado = false;
 		for (int i = 0; i < 5; i++)
 		{
 		  if (jugadas[i] == puntero)
 		  {
-				flag = true;
+				usado = true;
 				break;
 		  }
 		}
 
-		return flag;
+		return usado;
 	}
     public static bool YaUsadoExtendido(int puntero)
     {
-        bool flag = false;
+        bool usado = false;
         for (int i = 0; i < 25; i++)
         {
             if (jugadasExtendido[i] == puntero)
             {
-                flag = true;
+                usado = true;
                 break;
             }
         }
 
-        return flag;
+        return usado;
     }
 
     public static AudioSource PistaContinua{get;set;}
@@ -461,70 +460,70 @@ public static class Game {
     {
         // The loading list is synced to the new portraits, and both counts are set to their list
         // sizes before saving.
-        List<int> score = _gameState.UnlockedPortrait;
+        List<int> desbloqueados = _gameState.UnlockedPortrait;
 
-        List<int> newscore = _listadoChampions.OneMorePortrait(score, _gameState.AvailablePortrait);
+        List<int> nuevosDesbloqueados = _listadoChampions.OneMorePortrait(desbloqueados, _gameState.AvailablePortrait);
 
-        _gameState.UnlockedPortrait = newscore;
-        _gameState.NumUnlockedPortrait = newscore.Count;
-        _gameState.Unlocked = _listadoChampions.SincronizarLista(_gameState.Unlocked, newscore);
+        _gameState.UnlockedPortrait = nuevosDesbloqueados;
+        _gameState.NumUnlockedPortrait = nuevosDesbloqueados.Count;
+        _gameState.Unlocked = _listadoChampions.SincronizarLista(_gameState.Unlocked, nuevosDesbloqueados);
         _gameState.NumUnlocked = _gameState.Unlocked.Count;
         SalvarAchivements();
     }
     public static void UnlockTwoPortrait()
     {
-        List<int> score = _gameState.UnlockedPortrait;
+        List<int> desbloqueados = _gameState.UnlockedPortrait;
 
-        List<int> newscore = _listadoChampions.TwoMorePortraits(score, _gameState.AvailablePortrait);
+        List<int> nuevosDesbloqueados = _listadoChampions.TwoMorePortraits(desbloqueados, _gameState.AvailablePortrait);
 
-        _gameState.UnlockedPortrait = newscore;
-        _gameState.NumUnlockedPortrait = newscore.Count;
-        _gameState.Unlocked = _listadoChampions.SincronizarLista(_gameState.Unlocked, newscore);
+        _gameState.UnlockedPortrait = nuevosDesbloqueados;
+        _gameState.NumUnlockedPortrait = nuevosDesbloqueados.Count;
+        _gameState.Unlocked = _listadoChampions.SincronizarLista(_gameState.Unlocked, nuevosDesbloqueados);
         _gameState.NumUnlocked = _gameState.Unlocked.Count;
         SalvarAchivements();
     }
     public static void UnlockFivePortrait()
     {
-        List<int> score = _gameState.UnlockedPortrait;
+        List<int> desbloqueados = _gameState.UnlockedPortrait;
 
-        List<int> newscore = _listadoChampions.FiveMorePortraits(score, _gameState.AvailablePortrait);
+        List<int> nuevosDesbloqueados = _listadoChampions.FiveMorePortraits(desbloqueados, _gameState.AvailablePortrait);
 
-        _gameState.UnlockedPortrait = newscore;
-        _gameState.NumUnlockedPortrait = newscore.Count;
-        _gameState.Unlocked = _listadoChampions.SincronizarLista(_gameState.Unlocked, newscore);
+        _gameState.UnlockedPortrait = nuevosDesbloqueados;
+        _gameState.NumUnlockedPortrait = nuevosDesbloqueados.Count;
+        _gameState.Unlocked = _listadoChampions.SincronizarLista(_gameState.Unlocked, nuevosDesbloqueados);
         _gameState.NumUnlocked = _gameState.Unlocked.Count;
         SalvarAchivements();
     }
     public static void UnlockOne()
     {
-        List<int> score = _gameState.Unlocked;
+        List<int> desbloqueados = _gameState.Unlocked;
         // Available loadings are recomputed from the current portraits and loadings before one is
         // added.
-        _gameState.AvailableLoading = _listadoChampions.AvailableForClasicMode(_gameState.UnlockedPortrait, score);
-        List<int> newscore = _listadoChampions.OneMoreLoading(score, _gameState.AvailableLoading);
+        _gameState.AvailableLoading = _listadoChampions.AvailableForClasicMode(_gameState.UnlockedPortrait, desbloqueados);
+        List<int> nuevosDesbloqueados = _listadoChampions.OneMoreLoading(desbloqueados, _gameState.AvailableLoading);
 
-        _gameState.Unlocked = newscore;
-        _gameState.NumUnlocked = newscore.Count;
+        _gameState.Unlocked = nuevosDesbloqueados;
+        _gameState.NumUnlocked = nuevosDesbloqueados.Count;
         SalvarAchivements();
     }
     public static void UnlockFive()
     {
-        List<int> score = _gameState.Unlocked;
-        _gameState.AvailableLoading = _listadoChampions.AvailableForClasicMode(_gameState.UnlockedPortrait, score);
-        List<int> newscore = _listadoChampions.TwoMoreLoading(score, _gameState.AvailableLoading);
+        List<int> desbloqueados = _gameState.Unlocked;
+        _gameState.AvailableLoading = _listadoChampions.AvailableForClasicMode(_gameState.UnlockedPortrait, desbloqueados);
+        List<int> nuevosDesbloqueados = _listadoChampions.TwoMoreLoading(desbloqueados, _gameState.AvailableLoading);
 
-        _gameState.Unlocked = newscore;
-        _gameState.NumUnlocked = newscore.Count;
+        _gameState.Unlocked = nuevosDesbloqueados;
+        _gameState.NumUnlocked = nuevosDesbloqueados.Count;
         SalvarAchivements();
     }
     public static void UnlockTen()
     {
-        List<int> score = _gameState.Unlocked;
-        _gameState.AvailableLoading = _listadoChampions.AvailableForClasicMode(_gameState.UnlockedPortrait, score);
-        List<int> newscore = _listadoChampions.FiveMoreLoading(score, _gameState.AvailableLoading);
+        List<int> desbloqueados = _gameState.Unlocked;
+        _gameState.AvailableLoading = _listadoChampions.AvailableForClasicMode(_gameState.UnlockedPortrait, desbloqueados);
+        List<int> nuevosDesbloqueados = _listadoChampions.FiveMoreLoading(desbloqueados, _gameState.AvailableLoading);
 
-        _gameState.Unlocked = newscore;
-        _gameState.NumUnlocked = newscore.Count;
+        _gameState.Unlocked = nuevosDesbloqueados;
+        _gameState.NumUnlocked = nuevosDesbloqueados.Count;
         SalvarAchivements();
     }
     public static int CheckUnlock()
