@@ -240,11 +240,11 @@ public class ListaJuegos : MonoBehaviour {
 		Annie = new GUIStyle ();
 		Texturizar.Do (Annie, tAnnie,null);
 
-		double tamy = Screen.width * 0.1f;
-		double tamx = tamy * 1.48f;
+		double tamx = Screen.width * 0.1f;
+		double tamy = tamx * 1.48f;
 
-		int width=(int)tamy;
-		int height=(int)tamx;
+		int width=(int)tamx;
+		int height=(int)tamy;
 		int posx=(int)(Screen.width*0.45f);
 		int posy=(int)(Screen.height*0.65f);
 		_rectAnnie = new Rect (posx, posy, width, height);
@@ -291,14 +291,14 @@ public class ListaJuegos : MonoBehaviour {
 	/// come from elsewhere.
 	/// </summary>
 	private void CheckChallenge (){
-		bool condition1 = false;
-		condition1  = Game.GameState.TouchPointOne && Game.GameState.TouchPointTwo;
-		condition1 &= (Game.GameState.TouchPointThree && Game.GameState.TouchPointQuad);
-		condition1 &= (Game.GameState.TouchPointFive && Game.GameState.TouchPointSix);
-		condition1 &= Game.GameState.TouchPointSeven;
+		bool todosLosPuntos = false;
+		todosLosPuntos  = Game.GameState.TouchPointOne && Game.GameState.TouchPointTwo;
+		todosLosPuntos &= (Game.GameState.TouchPointThree && Game.GameState.TouchPointQuad);
+		todosLosPuntos &= (Game.GameState.TouchPointFive && Game.GameState.TouchPointSix);
+		todosLosPuntos &= Game.GameState.TouchPointSeven;
 		
 
-		if (condition1) {
+		if (todosLosPuntos) {
 			Game.GameState.ChallengeSevenPoints = true;
 			Game.UpdateStatusChallenge ();
 			Peticiones.ChallengeCompleted = true;
