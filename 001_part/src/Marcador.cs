@@ -75,7 +75,7 @@ public class Marcador : MonoBehaviour{
 
 		// Digit top offset is about 10% of the board height: 68 × 0.1009 ≈ 6.86, truncated to 6
 		// px.
-		double numLeftCero =(double)(height*0.10090909153223038f);
+		double numTop =(double)(height*0.10090909153223038f);
 
 		double numLeftTres=(double)(0.32f*width);
 		double numLeftCuatro=(double)(0.40f*width);
@@ -85,14 +85,14 @@ public class Marcador : MonoBehaviour{
 
 		// The five digits start at 32%, 40%, 48%, 56% and 64% of the board width. With a width of
 		// 409 they start at 130, 163, 196, 229 and 261 px.
-		int numLeftCero_=(int)numLeftTres;
-		int numLeftTres_=(int)numLeftCuatro;
-		int numLeftCuatro_=(int)numLeftCinco;
-		int numLeftCinco_=(int)numLeftSeis;
-		int numLeftSeis_=(int)numLeftSiete;
+		int numLeftTres_=(int)numLeftTres;
+		int numLeftCuatro_=(int)numLeftCuatro;
+		int numLeftCinco_=(int)numLeftCinco;
+		int numLeftSeis_=(int)numLeftSeis;
+		int numLeftSiete_=(int)numLeftSiete;
 
 				
-		int numTopY=(int)numLeftCero;
+		int numTopY=(int)numTop;
 		int width1 = (int)width;
 		int height1 = (int)height;	
 		int numwidth1 = (int)numwidth;
@@ -106,11 +106,11 @@ public class Marcador : MonoBehaviour{
 		
 		
 		this.marcadorNumerosRect = new Rect[5];
-		this.marcadorNumerosRect [0] = new Rect (numLeftCero_, numTopY,numwidth1,numheight1);
-		this.marcadorNumerosRect [1] = new Rect (numLeftTres_, numTopY,numwidth1,numheight1);
-		this.marcadorNumerosRect [2] = new Rect (numLeftCuatro_, numTopY,numwidth1,numheight1);
-		this.marcadorNumerosRect [3] = new Rect (numLeftCinco_, numTopY,numwidth1,numheight1);
-		this.marcadorNumerosRect [4] = new Rect (numLeftSeis_, numTopY,numwidth1,numheight1);
+		this.marcadorNumerosRect [0] = new Rect (numLeftTres_, numTopY,numwidth1,numheight1);
+		this.marcadorNumerosRect [1] = new Rect (numLeftCuatro_, numTopY,numwidth1,numheight1);
+		this.marcadorNumerosRect [2] = new Rect (numLeftCinco_, numTopY,numwidth1,numheight1);
+		this.marcadorNumerosRect [3] = new Rect (numLeftSeis_, numTopY,numwidth1,numheight1);
+		this.marcadorNumerosRect [4] = new Rect (numLeftSiete_, numTopY,numwidth1,numheight1);
 		
 		
 		this.numeros = new Texture2D[10];

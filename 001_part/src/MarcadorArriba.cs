@@ -84,7 +84,7 @@ public class MarcadorArriba : MonoBehaviour{
 		this.top = (int)(Screen.height *  0.072f);
 		
 		// Digit top is about 20% of the board height: 81.6 × 0.2009 ≈ 16.4, truncated to 16 px.
-		double dennualturas = (double)(height * 0.2009090930223465f);
+		double numTop = (double)(height * 0.2009090930223465f);
 		// Digits start at 33%, 39%, 45%, 51% and 57% of the board width, 6% apart. With a width of
 		// 490.8 the first starts at 161 px.
 		double numLeftTres = (double)(0.33f * width);
@@ -100,7 +100,7 @@ public class MarcadorArriba : MonoBehaviour{
 		int numLeftSiete_ = (int)numLeftSiete;
 		
 		
-		int numTopY = (int)dennualturas;
+		int numTopY = (int)numTop;
 		int width1 = (int)width;
 		int height1 = (int)height;	
 		int numwidth1 = (int)numwidth;
