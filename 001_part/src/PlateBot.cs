@@ -122,22 +122,22 @@ public class PlateBot
 	public PlateBot(int top, int tamPlatex, int factor, Logro logro, GUIStyle letraGrande, GUIStyle letraPequena)
 	{
 		int width = tamPlatex;
-		int num = 432;
+		int anchoDiseno = 432;
 		// The plate fills 80% of the given width. Layout constants are in a 432-pixel-wide design
-		// space, so escala = num2 / 432; for example tamPlatex 540 gives num2 432 and escala 1.0.
-		int num2 = (int)((float)tamPlatex * 0.8f);
-		// 0.4629 is the 200/432 height ratio of the design plate, so num3 is one scaled plate
+		// space, so escala = anchoPlate / 432; for example tamPlatex 540 gives anchoPlate 432 and escala 1.0.
+		int anchoPlate = (int)((float)tamPlatex * 0.8f);
+		// 0.4629 is the 200/432 height ratio of the design plate, so altoPlate is one scaled plate
 		// height (200 at escala 1.0).
-		int num3 = (int)((float)num2 * 0.4629f);
-		float escala = (float)num2 / (float)num;
+		int altoPlate = (int)((float)anchoPlate * 0.4629f);
+		float escala = (float)anchoPlate / (float)anchoDiseno;
 		// factor counts how many plate heights to skip from the top; factor 1 uses a larger share
 		// of top (0.6 instead of 0.2) as the gap.
-		_top = num3 * factor + (int)((float)top * 0.2f);
+		_top = altoPlate * factor + (int)((float)top * 0.2f);
 		if (factor == 1)
 		{
-			_top = num3 * factor + (int)((float)top * 0.6f);
+			_top = altoPlate * factor + (int)((float)top * 0.6f);
 		}
-		_left = Centrador.CentrarElemento(width, num2);
+		_left = Centrador.CentrarElemento(width, anchoPlate);
 		_escala = escala;
 		_logro = logro;
 		_letraGrande = letraGrande;
@@ -150,8 +150,8 @@ public class PlateBot
 
 	private void LoadTexturesByQuality()
 	{
-		int @int = PlayerPrefs.GetInt("Calidad");
-		float num = 0f;
+		int calidad = PlayerPrefs.GetInt("Calidad");
+		float progreso = 0f;
 		if (_logro != null)
 		{
 			int condicion = _logro.Condicion;
@@ -159,51 +159,51 @@ public class PlateBot
 			// Condicion of zero gives a float division by zero (Infinity or NaN), not an
 			// exception; Infinity falls through to diamond, while NaN fails every comparison and
 			// also ends in the diamond branch.
-			num = (float)estado / (float)condicion;
+			progreso = (float)estado / (float)condicion;
 		}
-		tPlate = (Texture2D)Resources.Load("BarraCarga/" + @int + "/plateBot");
+		tPlate = (Texture2D)Resources.Load("BarraCarga/" + calidad + "/plateBot");
 		// Below 15% no medal texture is loaded, so Chapa gets a null texture and the medal slot
 		// draws nothing.
-		if (!(num < 0.15f))
+		if (!(progreso < 0.15f))
 		{
-			if (num < 0.3f)
+			if (progreso < 0.3f)
 			{
-				tBronze = (Texture2D)Resources.Load("Logros/" + @int + "/bronze");
+				tBronze = (Texture2D)Resources.Load("Logros/" + calidad + "/bronze");
 			}
-			else if (num < 0.45f)
+			else if (progreso < 0.45f)
 			{
-				tSilver = (Texture2D)Resources.Load("Logros/" + @int + "/Silver");
+				tSilver = (Texture2D)Resources.Load("Logros/" + calidad + "/Silver");
 			}
-			else if (num < 0.7f)
+			else if (progreso < 0.7f)
 			{
-				tGold = (Texture2D)Resources.Load("Logros/" + @int + "/Gold");
+				tGold = (Texture2D)Resources.Load("Logros/" + calidad + "/Gold");
 			}
-			else if (num < 0.85f)
+			else if (progreso < 0.85f)
 			{
-				tPlatinium = (Texture2D)Resources.Load("Logros/" + @int + "/platinium");
+				tPlatinium = (Texture2D)Resources.Load("Logros/" + calidad + "/platinium");
 			}
 			else
 			{
-				tDiamond = (Texture2D)Resources.Load("Logros/" + @int + "/diamond");
+				tDiamond = (Texture2D)Resources.Load("Logros/" + calidad + "/diamond");
 			}
 		}
-		tVerde = (Texture2D)Resources.Load("BarraCarga/" + @int + "/Verde");
-		tRosa = (Texture2D)Resources.Load("BarraCarga/" + @int + "/Rosa");
+		tVerde = (Texture2D)Resources.Load("BarraCarga/" + calidad + "/Verde");
+		tRosa = (Texture2D)Resources.Load("BarraCarga/" + calidad + "/Rosa");
 		// The "g/" or "n/" folder selects the completed or uncompleted set of title images; the
 		// "fs" image exists only for completed achievements.
-		string empty = string.Empty;
+		string carpeta = string.Empty;
 		if (_logro != null && _logro.Completado)
 		{
-			empty = "g/";
-			tTextoSolved = (Texture2D)Resources.Load("TextosLogros/" + empty + @int + "/fs");
+			carpeta = "g/";
+			tTextoSolved = (Texture2D)Resources.Load("TextosLogros/" + carpeta + calidad + "/fs");
 		}
 		else
 		{
-			empty = "n/";
+			carpeta = "n/";
 		}
 		if (_logro != null && _logro.UriImgLogro != null)
 		{
-			tTexto = (Texture2D)Resources.Load("TextosLogros/" + empty + @int + "/" + _logro.UriImgLogro);
+			tTexto = (Texture2D)Resources.Load("TextosLogros/" + carpeta + calidad + "/" + _logro.UriImgLogro);
 		}
 	}
 

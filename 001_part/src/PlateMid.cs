@@ -122,15 +122,15 @@ public class PlateMid
 	public PlateMid(int top, int tamPlatex, Logro logro, GUIStyle letraGrande, GUIStyle letraPequena)
 	{
 		int width = tamPlatex;
-		int num = 432;
-		// Same 432-pixel design space as the other plates: 80% of tamPlatex, scaled by num2 / 432.
-		int num2 = (int)((float)tamPlatex * 0.8f);
-		int num3 = (int)((float)num2 * 0.4629f);
-		float escala = (float)num2 / (float)num;
-		// One scaled plate height (num2 × 0.4629, the 200/432 ratio) plus 60% of top; for example
-		// num2 432 and top 100 give 199 + 60 = 259.
-		_top = num3 + (int)((float)top * 0.6f);
-		_left = Centrador.CentrarElemento(width, num2);
+		int anchoDiseno = 432;
+		// Same 432-pixel design space as the other plates: 80% of tamPlatex, scaled by anchoPlate / 432.
+		int anchoPlate = (int)((float)tamPlatex * 0.8f);
+		int altoPlate = (int)((float)anchoPlate * 0.4629f);
+		float escala = (float)anchoPlate / (float)anchoDiseno;
+		// One scaled plate height (anchoPlate × 0.4629, the 200/432 ratio) plus 60% of top; for example
+		// anchoPlate 432 and top 100 give 199 + 60 = 259.
+		_top = altoPlate + (int)((float)top * 0.6f);
+		_left = Centrador.CentrarElemento(width, anchoPlate);
 		_escala = escala;
 		_letraGrande = letraGrande;
 		_letraPequena = letraPequena;
@@ -143,59 +143,59 @@ public class PlateMid
 
 	private void LoadTexturesByQuality()
 	{
-		int @int = PlayerPrefs.GetInt("Calidad");
-		float num = 0f;
+		int calidad = PlayerPrefs.GetInt("Calidad");
+		float progreso = 0f;
 		if (_logro != null)
 		{
 			int condicion = _logro.Condicion;
 			int estado = _logro.Estado;
 			// A Condicion of zero makes this ratio Infinity or NaN, and both land in the diamond
 			// branch below.
-			num = (float)estado / (float)condicion;
+			progreso = (float)estado / (float)condicion;
 		}
-		tPlate = (Texture2D)Resources.Load("BarraCarga/" + @int + "/plateMid");
+		tPlate = (Texture2D)Resources.Load("BarraCarga/" + calidad + "/plateMid");
 		// Tiers are bronze from 15%, silver from 30%, gold from 45%, platinum from 70% and diamond
 		// from 85%; below 15% no medal is shown.
-		if (!(num < 0.15f))
+		if (!(progreso < 0.15f))
 		{
-			if (num < 0.3f)
+			if (progreso < 0.3f)
 			{
-				tBronze = (Texture2D)Resources.Load("Logros/" + @int + "/bronze");
+				tBronze = (Texture2D)Resources.Load("Logros/" + calidad + "/bronze");
 			}
-			else if (num < 0.45f)
+			else if (progreso < 0.45f)
 			{
-				tSilver = (Texture2D)Resources.Load("Logros/" + @int + "/Silver");
+				tSilver = (Texture2D)Resources.Load("Logros/" + calidad + "/Silver");
 			}
-			else if (num < 0.7f)
+			else if (progreso < 0.7f)
 			{
-				tGold = (Texture2D)Resources.Load("Logros/" + @int + "/Gold");
+				tGold = (Texture2D)Resources.Load("Logros/" + calidad + "/Gold");
 			}
-			else if (num < 0.85f)
+			else if (progreso < 0.85f)
 			{
-				tPlatinium = (Texture2D)Resources.Load("Logros/" + @int + "/platinium");
+				tPlatinium = (Texture2D)Resources.Load("Logros/" + calidad + "/platinium");
 			}
 			else
 			{
-				tDiamond = (Texture2D)Resources.Load("Logros/" + @int + "/diamond");
+				tDiamond = (Texture2D)Resources.Load("Logros/" + calidad + "/diamond");
 			}
 		}
-		tVerde = (Texture2D)Resources.Load("BarraCarga/" + @int + "/Verde");
-		tRosa = (Texture2D)Resources.Load("BarraCarga/" + @int + "/Rosa");
-		string empty = string.Empty;
+		tVerde = (Texture2D)Resources.Load("BarraCarga/" + calidad + "/Verde");
+		tRosa = (Texture2D)Resources.Load("BarraCarga/" + calidad + "/Rosa");
+		string carpeta = string.Empty;
 		// Only completed achievements load the "fs" overlay and take their title image from the
 		// "g/" folder.
 		if (_logro != null && _logro.Completado)
 		{
-			empty = "g/";
-			tTextoSolved = (Texture2D)Resources.Load("TextosLogros/" + empty + @int + "/fs");
+			carpeta = "g/";
+			tTextoSolved = (Texture2D)Resources.Load("TextosLogros/" + carpeta + calidad + "/fs");
 		}
 		else
 		{
-			empty = "n/";
+			carpeta = "n/";
 		}
 		if (_logro != null && _logro.UriImgLogro != null)
 		{
-			tTexto = (Texture2D)Resources.Load("TextosLogros/" + empty + @int + "/" + _logro.UriImgLogro);
+			tTexto = (Texture2D)Resources.Load("TextosLogros/" + carpeta + calidad + "/" + _logro.UriImgLogro);
 		}
 	}
 

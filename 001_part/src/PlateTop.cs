@@ -122,14 +122,14 @@ public class PlateTop
 	public PlateTop(int top, int tamPlatex, Logro logro, GUIStyle letraGrande, GUIStyle letraPequena)
 	{
 		int width = tamPlatex;
-		int num = 432;
+		int anchoDiseno = 432;
 		// The plate is 80% of tamPlatex wide, centred; escala maps the 432-pixel design layout
-		// onto it, so tamPlatex 270 gives num2 216 and escala 0.5.
-		int num2 = (int)((float)tamPlatex * 0.8f);
-		float escala = (float)num2 / (float)num;
+		// onto it, so tamPlatex 270 gives anchoPlate 216 and escala 0.5.
+		int anchoPlate = (int)((float)tamPlatex * 0.8f);
+		float escala = (float)anchoPlate / (float)anchoDiseno;
 		// Unlike the middle and bottom plates, no plate height is added here.
 		_top = top;
-		_left = Centrador.CentrarElemento(width, num2);
+		_left = Centrador.CentrarElemento(width, anchoPlate);
 		_escala = escala;
 		_letraGrande = letraGrande;
 		_letraPequena = letraPequena;
@@ -142,59 +142,59 @@ public class PlateTop
 
 	private void LoadTexturesByQuality()
 	{
-		int @int = PlayerPrefs.GetInt("Calidad");
-		float num = 0f;
+		int calidad = PlayerPrefs.GetInt("Calidad");
+		float progreso = 0f;
 		if (_logro != null)
 		{
 			int condicion = _logro.Condicion;
 			int estado = _logro.Estado;
 			// The progress ratio picks the medal; a Condicion of zero yields Infinity or NaN
 			// rather than throwing, and either selects diamond.
-			num = (float)estado / (float)condicion;
+			progreso = (float)estado / (float)condicion;
 		}
-		tPlate = (Texture2D)Resources.Load("BarraCarga/" + @int + "/plateTop");
+		tPlate = (Texture2D)Resources.Load("BarraCarga/" + calidad + "/plateTop");
 		// Thresholds are 0.15, 0.3, 0.45, 0.7 and 0.85. Only the texture for the matching tier is
 		// loaded.
-		if (!(num < 0.15f))
+		if (!(progreso < 0.15f))
 		{
-			if (num < 0.3f)
+			if (progreso < 0.3f)
 			{
-				tBronze = (Texture2D)Resources.Load("Logros/" + @int + "/bronze");
+				tBronze = (Texture2D)Resources.Load("Logros/" + calidad + "/bronze");
 			}
-			else if (num < 0.45f)
+			else if (progreso < 0.45f)
 			{
-				tSilver = (Texture2D)Resources.Load("Logros/" + @int + "/Silver");
+				tSilver = (Texture2D)Resources.Load("Logros/" + calidad + "/Silver");
 			}
-			else if (num < 0.7f)
+			else if (progreso < 0.7f)
 			{
-				tGold = (Texture2D)Resources.Load("Logros/" + @int + "/Gold");
+				tGold = (Texture2D)Resources.Load("Logros/" + calidad + "/Gold");
 			}
-			else if (num < 0.85f)
+			else if (progreso < 0.85f)
 			{
-				tPlatinium = (Texture2D)Resources.Load("Logros/" + @int + "/platinium");
+				tPlatinium = (Texture2D)Resources.Load("Logros/" + calidad + "/platinium");
 			}
 			else
 			{
-				tDiamond = (Texture2D)Resources.Load("Logros/" + @int + "/diamond");
+				tDiamond = (Texture2D)Resources.Load("Logros/" + calidad + "/diamond");
 			}
 		}
-		tVerde = (Texture2D)Resources.Load("BarraCarga/" + @int + "/Verde");
-		tRosa = (Texture2D)Resources.Load("BarraCarga/" + @int + "/Rosa");
-		string empty = string.Empty;
+		tVerde = (Texture2D)Resources.Load("BarraCarga/" + calidad + "/Verde");
+		tRosa = (Texture2D)Resources.Load("BarraCarga/" + calidad + "/Rosa");
+		string carpeta = string.Empty;
 		// Completed achievements take their title from "g/" and also load the "fs" overlay; all
 		// others use "n/" and leave tTextoSolved null.
 		if (_logro != null && _logro.Completado)
 		{
-			empty = "g/";
-			tTextoSolved = (Texture2D)Resources.Load("TextosLogros/" + empty + @int + "/fs");
+			carpeta = "g/";
+			tTextoSolved = (Texture2D)Resources.Load("TextosLogros/" + carpeta + calidad + "/fs");
 		}
 		else
 		{
-			empty = "n/";
+			carpeta = "n/";
 		}
 		if (_logro != null && _logro.UriImgLogro != null)
 		{
-			tTexto = (Texture2D)Resources.Load("TextosLogros/" + empty + @int + "/" + _logro.UriImgLogro);
+			tTexto = (Texture2D)Resources.Load("TextosLogros/" + carpeta + calidad + "/" + _logro.UriImgLogro);
 		}
 	}
 
