@@ -122,45 +122,45 @@ public class Unlock : MonoBehaviour {
 		_rectTextos = new Rect[4];
 		
 		// With an 800x1280 screen: top at 128, width 400, height 392, centred horizontally.
-		double yi = Screen.height * 0.1f;
-		double xx = Screen.width  * 0.50f;
-		double ff = xx * 0.98f;
-		int xi = Centrador.CentrarElemento(Screen.width,(int)xx);
-		int y =  (int)yi;
-		int x = (int)xx;
-		int f = (int)ff;
-		_rectTextos[0]=new Rect(xi, y, x, f);
+		double yRegalo = Screen.height * 0.1f;
+		double lRegalo = Screen.width  * 0.50f;
+		double hRegalo = lRegalo * 0.98f;
+		int xRegaloInt = Centrador.CentrarElemento(Screen.width,(int)lRegalo);
+		int yRegaloInt =  (int)yRegalo;
+		int lRegaloInt = (int)lRegalo;
+		int hRegaloInt = (int)hRegalo;
+		_rectTextos[0]=new Rect(xRegaloInt, yRegaloInt, lRegaloInt, hRegaloInt);
 
 		// The bar sits 10 pixels under the gift image, for example 128+392+10 = 530.
-		double yi2=yi + ff + 10;
-		double xx2=Screen.width  * 0.66f;
-		double f2=Screen.height * 0.06f;
-		int xi2=Centrador.CentrarElemento(Screen.width,(int)xx2);
-		int y2 = (int)yi2;
-		int x2 =(int)xx2;
-		int f3 = (int)f2;
-		_rectTextos[1]=new Rect(xi2, y2, x2, f3);
+		double yBarra=yRegalo + hRegalo + 10;
+		double lBarra=Screen.width  * 0.66f;
+		double hBarra=Screen.height * 0.06f;
+		int xBarraInt=Centrador.CentrarElemento(Screen.width,(int)lBarra);
+		int yBarraInt = (int)yBarra;
+		int lBarraInt =(int)lBarra;
+		int hBarraInt = (int)hBarra;
+		_rectTextos[1]=new Rect(xBarraInt, yBarraInt, lBarraInt, hBarraInt);
 
 
 
-		double yi5=yi2 + (Screen.height * 0.1f);
-		double xx5=Screen.width  * 0.66f;
-		double f5=Screen.height * 0.06f;
-		int xi5=Centrador.CentrarElemento(Screen.width,(int)xx5);
-		int y5=(int)yi5;
-		int x5=(int)xx5;
-		int f6=(int)f5;
-		_rectTextos[2]=new Rect(xi5, y5, x5, f6);
+		double yElemento=yBarra + (Screen.height * 0.1f);
+		double lElemento=Screen.width  * 0.66f;
+		double hElemento=Screen.height * 0.06f;
+		int xElementoInt=Centrador.CentrarElemento(Screen.width,(int)lElemento);
+		int yElementoInt=(int)yElemento;
+		int lElementoInt=(int)lElemento;
+		int hElementoInt=(int)hElemento;
+		_rectTextos[2]=new Rect(xElementoInt, yElementoInt, lElementoInt, hElementoInt);
 
 		// The replay button goes 30% of screen height below the mode image.
-		double yi7=yi5 + (Screen.height * 0.3f);
-		double xx7=Screen.width  * 0.66f;
-		double f7=Screen.height * 0.06f;
-		int xi7=Centrador.CentrarElemento(Screen.width,(int)xx7);
-		int y7=(int)yi7;
-		int x7=(int)xx7;
-		int f8=(int)f7;
-		_rectTextos[3]=new Rect(xi7, y7, x7, f8);
+		double yBoton=yElemento + (Screen.height * 0.3f);
+		double lBoton=Screen.width  * 0.66f;
+		double hBoton=Screen.height * 0.06f;
+		int xBotonInt=Centrador.CentrarElemento(Screen.width,(int)lBoton);
+		int yBotonInt=(int)yBoton;
+		int lBotonInt=(int)lBoton;
+		int hBotonInt=(int)hBoton;
+		_rectTextos[3]=new Rect(xBotonInt, yBotonInt, lBotonInt, hBotonInt);
 
 		// Time attack is checked first, so it is shown when both modes are unlocked. If neither
 		// is, cosaUnlock stays null.
