@@ -637,7 +637,7 @@ public class Finalizar : MonoBehaviour
             // Bands: below 0.6 is bronze, below 0.8 is silver, otherwise gold. UpdateAchivements
             // repeats the same 0.6 and 0.8 thresholds, so both places must change together or the
             // badge shown and the reward granted will disagree.
-            float coeficiente = ((float)puntuacion) / 20000.0f;
+            float coeficiente = puntuacion / 20000.0f;
             if (coeficiente < 0.6f)
             {
                 chapaLogro = ChapaLogroBronce;

@@ -75,13 +75,13 @@ public class Marcador : MonoBehaviour{
 
 		// Digit top offset is about 10% of the board height: 68 × 0.1009 ≈ 6.86, truncated to 6
 		// px.
-		double numTop =(double)(height*0.10090909153223038f);
+		double numTop =height*0.10090909153223038f;
 
-		double numLeftTres=(double)(0.32f*width);
-		double numLeftCuatro=(double)(0.40f*width);
-		double numLeftCinco=(double)(0.48f*width);
-		double numLeftSeis=(double)(0.56f*width);
-		double numLeftSiete=(double)(0.64f*width);
+		double numLeftTres=0.32f*width;
+		double numLeftCuatro=0.40f*width;
+		double numLeftCinco=0.48f*width;
+		double numLeftSeis=0.56f*width;
+		double numLeftSiete=0.64f*width;
 
 		// The five digits start at 32%, 40%, 48%, 56% and 64% of the board width. With a width of
 		// 409 they start at 130, 163, 196, 229 and 261 px.

@@ -84,14 +84,14 @@ public class MarcadorArriba : MonoBehaviour{
 		this.top = (int)(Screen.height *  0.072f);
 		
 		// Digit top is about 20% of the board height: 81.6 × 0.2009 ≈ 16.4, truncated to 16 px.
-		double numTop = (double)(height * 0.2009090930223465f);
+		double numTop = height * 0.2009090930223465f;
 		// Digits start at 33%, 39%, 45%, 51% and 57% of the board width, 6% apart. With a width of
 		// 490.8 the first starts at 161 px.
-		double numLeftTres = (double)(0.33f * width);
-		double numLeftCuatro = (double)(0.39f * width);
-		double numLeftCinco = (double)(0.45f * width);
-		double numLeftSeis = (double)(0.51f * width);
-		double numLeftSiete = (double)(0.57f * width);
+		double numLeftTres = 0.33f * width;
+		double numLeftCuatro = 0.39f * width;
+		double numLeftCinco = 0.45f * width;
+		double numLeftSeis = 0.51f * width;
+		double numLeftSiete = 0.57f * width;
 		
 		int numLeftTres_ = (int)numLeftTres;
 		int numLeftCuatro_ = (int)numLeftCuatro;

@@ -125,17 +125,17 @@ public class PlateBot
 		int anchoDiseno = 432;
 		// The plate fills 80% of the given width. Layout constants are in a 432-pixel-wide design
 		// space, so escala = anchoPlate / 432; for example tamPlatex 540 gives anchoPlate 432 and escala 1.0.
-		int anchoPlate = (int)((float)tamPlatex * 0.8f);
+		int anchoPlate = (int)(tamPlatex * 0.8f);
 		// 0.4629 is the 200/432 height ratio of the design plate, so altoPlate is one scaled plate
 		// height (200 at escala 1.0).
-		int altoPlate = (int)((float)anchoPlate * 0.4629f);
-		float escala = (float)anchoPlate / (float)anchoDiseno;
+		int altoPlate = (int)(anchoPlate * 0.4629f);
+		float escala = (float)anchoPlate / anchoDiseno;
 		// factor counts how many plate heights to skip from the top; factor 1 uses a larger share
 		// of top (0.6 instead of 0.2) as the gap.
-		_top = altoPlate * factor + (int)((float)top * 0.2f);
+		_top = altoPlate * factor + (int)(top * 0.2f);
 		if (factor == 1)
 		{
-			_top = altoPlate * factor + (int)((float)top * 0.6f);
+			_top = altoPlate * factor + (int)(top * 0.6f);
 		}
 		_left = Centrador.CentrarElemento(width, anchoPlate);
 		_escala = escala;
@@ -159,7 +159,7 @@ public class PlateBot
 			// Condicion of zero gives a float division by zero (Infinity or NaN), not an
 			// exception; Infinity falls through to diamond, while NaN fails every comparison and
 			// also ends in the diamond branch.
-			progreso = (float)estado / (float)condicion;
+			progreso = (float)estado / condicion;
 		}
 		tPlate = (Texture2D)Resources.Load("BarraCarga/" + calidad + "/plateBot");
 		// Below 15% no medal texture is loaded, so Chapa gets a null texture and the medal slot
@@ -272,11 +272,11 @@ public class PlateBot
 		posTextoFecha.y *= _escala;
 		barra = new BarraCarga(_left + (int)posBarra.x, _top + (int)posBarra.y, _escala);
 		posPlate = new Rect(_left, _top, sizeFullPlate.x, sizeFullPlate.y);
-		chapa = new Rect((float)_left + posChapa.x, (float)_top + posChapa.y, sizeChapa.x, sizeChapa.y);
-		gema = new Rect((float)_left + posGema.x, (float)_top + posGema.y, sizeGema.x, sizeGema.y);
-		texto = new Rect((float)_left + posTexto.x, (float)_top + posTexto.y, sizeTexto.x, sizeTexto.y);
-		texto2 = new Rect((float)_left + posTexto2.x, (float)_top + posTexto2.y, sizeTexto2.x, sizeTexto2.y);
-		textoFecha = new Rect((float)_left + posTextoFecha.x, (float)_top + posTextoFecha.y, sizeTextoFecha.x, sizeTextoFecha.y);
+		chapa = new Rect(_left + posChapa.x, _top + posChapa.y, sizeChapa.x, sizeChapa.y);
+		gema = new Rect(_left + posGema.x, _top + posGema.y, sizeGema.x, sizeGema.y);
+		texto = new Rect(_left + posTexto.x, _top + posTexto.y, sizeTexto.x, sizeTexto.y);
+		texto2 = new Rect(_left + posTexto2.x, _top + posTexto2.y, sizeTexto2.x, sizeTexto2.y);
+		textoFecha = new Rect(_left + posTextoFecha.x, _top + posTextoFecha.y, sizeTextoFecha.x, sizeTextoFecha.y);
 	}
 
 	private void InnerDrawPlate()

@@ -124,12 +124,12 @@ public class PlateMid
 		int width = tamPlatex;
 		int anchoDiseno = 432;
 		// Same 432-pixel design space as the other plates: 80% of tamPlatex, scaled by anchoPlate / 432.
-		int anchoPlate = (int)((float)tamPlatex * 0.8f);
-		int altoPlate = (int)((float)anchoPlate * 0.4629f);
-		float escala = (float)anchoPlate / (float)anchoDiseno;
+		int anchoPlate = (int)(tamPlatex * 0.8f);
+		int altoPlate = (int)(anchoPlate * 0.4629f);
+		float escala = (float)anchoPlate / anchoDiseno;
 		// One scaled plate height (anchoPlate × 0.4629, the 200/432 ratio) plus 60% of top; for example
 		// anchoPlate 432 and top 100 give 199 + 60 = 259.
-		_top = altoPlate + (int)((float)top * 0.6f);
+		_top = altoPlate + (int)(top * 0.6f);
 		_left = Centrador.CentrarElemento(width, anchoPlate);
 		_escala = escala;
 		_letraGrande = letraGrande;
@@ -151,7 +151,7 @@ public class PlateMid
 			int estado = _logro.Estado;
 			// A Condicion of zero makes this ratio Infinity or NaN, and both land in the diamond
 			// branch below.
-			progreso = (float)estado / (float)condicion;
+			progreso = (float)estado / condicion;
 		}
 		tPlate = (Texture2D)Resources.Load("BarraCarga/" + calidad + "/plateMid");
 		// Tiers are bronze from 15%, silver from 30%, gold from 45%, platinum from 70% and diamond
@@ -261,11 +261,11 @@ public class PlateMid
 		posTextoFecha.y *= _escala;
 		barra = new BarraCarga(_left + (int)posBarra.x, _top + (int)posBarra.y, _escala);
 		posPlate = new Rect(_left, _top, sizeFullPlate.x, sizeFullPlate.y);
-		chapa = new Rect((float)_left + posChapa.x, (float)_top + posChapa.y, sizeChapa.x, sizeChapa.y);
-		gema = new Rect((float)_left + posGema.x, (float)_top + posGema.y, sizeGema.x, sizeGema.y);
-		texto = new Rect((float)_left + posTexto.x, (float)_top + posTexto.y, sizeTexto.x, sizeTexto.y);
-		texto2 = new Rect((float)_left + posTexto2.x, (float)_top + posTexto2.y, sizeTexto2.x, sizeTexto2.y);
-		textoFecha = new Rect((float)_left + posTextoFecha.x, (float)_top + posTextoFecha.y, sizeTextoFecha.x, sizeTextoFecha.y);
+		chapa = new Rect(_left + posChapa.x, _top + posChapa.y, sizeChapa.x, sizeChapa.y);
+		gema = new Rect(_left + posGema.x, _top + posGema.y, sizeGema.x, sizeGema.y);
+		texto = new Rect(_left + posTexto.x, _top + posTexto.y, sizeTexto.x, sizeTexto.y);
+		texto2 = new Rect(_left + posTexto2.x, _top + posTexto2.y, sizeTexto2.x, sizeTexto2.y);
+		textoFecha = new Rect(_left + posTextoFecha.x, _top + posTextoFecha.y, sizeTextoFecha.x, sizeTextoFecha.y);
 	}
 
 	private void InnerDrawPlate()

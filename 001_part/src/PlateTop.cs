@@ -125,8 +125,8 @@ public class PlateTop
 		int anchoDiseno = 432;
 		// The plate is 80% of tamPlatex wide, centred; escala maps the 432-pixel design layout
 		// onto it, so tamPlatex 270 gives anchoPlate 216 and escala 0.5.
-		int anchoPlate = (int)((float)tamPlatex * 0.8f);
-		float escala = (float)anchoPlate / (float)anchoDiseno;
+		int anchoPlate = (int)(tamPlatex * 0.8f);
+		float escala = (float)anchoPlate / anchoDiseno;
 		// Unlike the middle and bottom plates, no plate height is added here.
 		_top = top;
 		_left = Centrador.CentrarElemento(width, anchoPlate);
@@ -150,7 +150,7 @@ public class PlateTop
 			int estado = _logro.Estado;
 			// The progress ratio picks the medal; a Condicion of zero yields Infinity or NaN
 			// rather than throwing, and either selects diamond.
-			progreso = (float)estado / (float)condicion;
+			progreso = (float)estado / condicion;
 		}
 		tPlate = (Texture2D)Resources.Load("BarraCarga/" + calidad + "/plateTop");
 		// Thresholds are 0.15, 0.3, 0.45, 0.7 and 0.85. Only the texture for the matching tier is
@@ -263,11 +263,11 @@ public class PlateTop
 		// offsets, so the bar can sit up to one pixel off.
 		barra = new BarraCarga(_left + (int)posBarra.x, _top + (int)posBarra.y, _escala);
 		posPlate = new Rect(_left, _top, sizeFullPlate.x, sizeFullPlate.y);
-		chapa = new Rect((float)_left + posChapa.x, (float)_top + posChapa.y, sizeChapa.x, sizeChapa.y);
-		gema = new Rect((float)_left + posGema.x, (float)_top + posGema.y, sizeGema.x, sizeGema.y);
-		texto = new Rect((float)_left + posTexto.x, (float)_top + posTexto.y, sizeTexto.x, sizeTexto.y);
-		texto2 = new Rect((float)_left + posTexto2.x, (float)_top + posTexto2.y, sizeTexto2.x, sizeTexto2.y);
-		textoFecha = new Rect((float)_left + posTextoFecha.x, (float)_top + posTextoFecha.y, sizeTextoFecha.x, sizeTextoFecha.y);
+		chapa = new Rect(_left + posChapa.x, _top + posChapa.y, sizeChapa.x, sizeChapa.y);
+		gema = new Rect(_left + posGema.x, _top + posGema.y, sizeGema.x, sizeGema.y);
+		texto = new Rect(_left + posTexto.x, _top + posTexto.y, sizeTexto.x, sizeTexto.y);
+		texto2 = new Rect(_left + posTexto2.x, _top + posTexto2.y, sizeTexto2.x, sizeTexto2.y);
+		textoFecha = new Rect(_left + posTextoFecha.x, _top + posTextoFecha.y, sizeTextoFecha.x, sizeTextoFecha.y);
 	}
 
 	private void InnerDrawPlate()
