@@ -671,8 +671,7 @@ public class Finalizar : MonoBehaviour
         _boton = BotonAgain;
         // The button becomes the unlock button only when CheckUnlock reports something and one of
         // the two mode unlock flags is set; otherwise it stays "play again".
-        int unlock = Game.CheckUnlock();
-        if (unlock != 0)
+        if (Game.CheckUnlock() != 0)
         {
             _unlock = Game.GameState.UnlockTimeAttack || Game.GameState.UnlockClasicMode;
             if (_unlock)
@@ -768,8 +767,7 @@ public class Finalizar : MonoBehaviour
         _mFinal = new MarcadorFinal();
         _mFinal.Escala = 1.0f;
         _mFinal.MarcadorFinalCompleto = MarcadorFinalCompleto;
-        int puntuacion = GlobalVarsTileSystem.Instance.Puntuacion;
-        _mFinal.Puntuacion = puntuacion;
+        _mFinal.Puntuacion = GlobalVarsTileSystem.Instance.Puntuacion;
         _mFinal.BuildMarcadorFinal();
     }
 
@@ -842,8 +840,7 @@ public class Finalizar : MonoBehaviour
     /// </summary>
     private void CheckChallenge()
     {
-        bool condicion = false;
-        condicion = Game.GameState.TouchPointOne && Game.GameState.TouchPointTwo;
+        bool condicion = Game.GameState.TouchPointOne && Game.GameState.TouchPointTwo;
         condicion &= Game.GameState.TouchPointThree && Game.GameState.TouchPointQuad;
         condicion &= Game.GameState.TouchPointFive && Game.GameState.TouchPointSix;
         condicion &= Game.GameState.TouchPointSeven;

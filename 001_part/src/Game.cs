@@ -238,10 +238,7 @@ public static class Game {
         /// </summary>
         public static void ComprobarYGuardarLogros()
         {
-            bool hecho=_logros.CheckLogros(_gameState);
-
-
-            Peticiones.AchievementCompleted = hecho;
+            Peticiones.AchievementCompleted = _logros.CheckLogros(_gameState);
 
             
             if (_ficheroLogrosUsuario.Exists)
@@ -371,12 +368,9 @@ public static class Game {
         {
             // GetInt returns 0 for an unset key, so music plays by default. PistaContinua must be
             // assigned beforehand.
-            int comprueba = PlayerPrefs.GetInt("Musica");
-            if (comprueba == 0)
+            if (PlayerPrefs.GetInt("Musica") == 0)
             {
-                AudioClip tile = (AudioClip)Resources.Load("Sonidos/SummonersRiftOsTLoop");
-                
-              Game.PistaContinua.clip = tile;
+              Game.PistaContinua.clip = (AudioClip)Resources.Load("Sonidos/SummonersRiftOsTLoop");
               Game.PistaContinua.loop = true;
 
                Game.PistaContinua.Play();
@@ -407,8 +401,7 @@ public static class Game {
 		tirada++;
         tiradaExtendida++;
         //Y al final devolvemos el personaje
-        int puntero2 = _gameState.Unlocked[puntero];
-        return _listadoChampions.Champions[puntero2] as Champion;
+        return _listadoChampions.Champions[_gameState.Unlocked[puntero]] as Champion;
 	}
 
     public static Champion GiveMeOnePortrait()
@@ -435,8 +428,7 @@ public static class Game {
         tirada++;
         tiradaExtendida++;
         //Y al final devolvemos el personaje
-        int puntero2 = _gameState.UnlockedPortrait[puntero];
-        return _listadoChampions.Champions[puntero2] as Champion;
+        return _listadoChampions.Champions[_gameState.UnlockedPortrait[puntero]] as Champion;
     }
     public static Champion GiveMeOther()
     {
@@ -528,9 +520,7 @@ public static class Game {
     }
     public static int CheckUnlock()
     {
-        int orden = GameState.CheckUnlock(_listadoChampions.NumChampions);
-
-        return orden;
+        return GameState.CheckUnlock(_listadoChampions.NumChampions);
     }
     #endregion
 

@@ -291,8 +291,7 @@ public class ListaJuegos : MonoBehaviour {
 	/// come from elsewhere.
 	/// </summary>
 	private void CheckChallenge (){
-		bool todosLosPuntos = false;
-		todosLosPuntos  = Game.GameState.TouchPointOne && Game.GameState.TouchPointTwo;
+		bool todosLosPuntos = Game.GameState.TouchPointOne && Game.GameState.TouchPointTwo;
 		todosLosPuntos &= (Game.GameState.TouchPointThree && Game.GameState.TouchPointQuad);
 		todosLosPuntos &= (Game.GameState.TouchPointFive && Game.GameState.TouchPointSix);
 		todosLosPuntos &= Game.GameState.TouchPointSeven;

@@ -79,8 +79,7 @@ public class MarcadorArriba : MonoBehaviour{
 
 		// left is replaced by the centred position and top by 7.2% of the screen height, so
 		// Inspector values for both are replaced.
-		int posx = Centrador.CentrarElemento (Screen.width, (int)width);
-		this.left = posx;
+		this.left = Centrador.CentrarElemento (Screen.width, (int)width);
 		this.top = (int)(Screen.height *  0.072f);
 		
 		// Digit top is about 20% of the board height: 81.6 × 0.2009 ≈ 16.4, truncated to 16 px.

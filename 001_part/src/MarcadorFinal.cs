@@ -67,8 +67,7 @@ public class MarcadorFinal
         double tam_yN = sizeNumero.y * escala * 1.5f;
         // Left is recomputed here to centre the panel, so any value set through Left before the
         // build is overwritten.
-        int mitad_pantalla = Centrador.CentrarElemento(Screen.width, (int)tam_x);
-        left = mitad_pantalla;
+        left = Centrador.CentrarElemento(Screen.width, (int)tam_x);
         top = (int)(Screen.height * 0.15f);
         // Digit x positions step by 10% of the panel width. At escala 1 the panel is 409 wide,
         // giving x values 106, 147, 188, 229 and 269, with y at 6.

@@ -77,8 +77,7 @@ public class MarcadorMedio : MonoBehaviour
         double tam_xN = sizeNumero.x * escala;
         double tam_yN = sizeNumero.y * escala;
         // Any Left value set in the inspector is replaced here by the centred position.
-        int mitad_pantalla = Centrador.CentrarElemento(Screen.width, (int)tam_x);
-        left = mitad_pantalla;
+        left = Centrador.CentrarElemento(Screen.width, (int)tam_x);
         // The panel's top edge sits at half the screen height.
         top = (int)(Screen.height * 0.5f);
         // Digits start at 33% of the panel width and step 6%. At escala 1 this gives x 134, 159,

@@ -121,7 +121,6 @@ public class PlateBot
 
 	public PlateBot(int top, int tamPlatex, int factor, Logro logro, GUIStyle letraGrande, GUIStyle letraPequena)
 	{
-		int width = tamPlatex;
 		int anchoDiseno = 432;
 		// The plate fills 80% of the given width. Layout constants are in a 432-pixel-wide design
 		// space, so escala = anchoPlate / 432; for example tamPlatex 540 gives anchoPlate 432 and escala 1.0.
@@ -137,7 +136,7 @@ public class PlateBot
 		{
 			_top = altoPlate * factor + (int)(top * 0.6f);
 		}
-		_left = Centrador.CentrarElemento(width, anchoPlate);
+		_left = Centrador.CentrarElemento(tamPlatex, anchoPlate);
 		_escala = escala;
 		_logro = logro;
 		_letraGrande = letraGrande;

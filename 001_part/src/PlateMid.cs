@@ -121,7 +121,6 @@ public class PlateMid
 
 	public PlateMid(int top, int tamPlatex, Logro logro, GUIStyle letraGrande, GUIStyle letraPequena)
 	{
-		int width = tamPlatex;
 		int anchoDiseno = 432;
 		// Same 432-pixel design space as the other plates: 80% of tamPlatex, scaled by anchoPlate / 432.
 		int anchoPlate = (int)(tamPlatex * 0.8f);
@@ -130,7 +129,7 @@ public class PlateMid
 		// One scaled plate height (anchoPlate × 0.4629, the 200/432 ratio) plus 60% of top; for example
 		// anchoPlate 432 and top 100 give 199 + 60 = 259.
 		_top = altoPlate + (int)(top * 0.6f);
-		_left = Centrador.CentrarElemento(width, anchoPlate);
+		_left = Centrador.CentrarElemento(tamPlatex, anchoPlate);
 		_escala = escala;
 		_letraGrande = letraGrande;
 		_letraPequena = letraPequena;

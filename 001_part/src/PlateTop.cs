@@ -121,7 +121,6 @@ public class PlateTop
 
 	public PlateTop(int top, int tamPlatex, Logro logro, GUIStyle letraGrande, GUIStyle letraPequena)
 	{
-		int width = tamPlatex;
 		int anchoDiseno = 432;
 		// The plate is 80% of tamPlatex wide, centred; escala maps the 432-pixel design layout
 		// onto it, so tamPlatex 270 gives anchoPlate 216 and escala 0.5.
@@ -129,7 +128,7 @@ public class PlateTop
 		float escala = (float)anchoPlate / anchoDiseno;
 		// Unlike the middle and bottom plates, no plate height is added here.
 		_top = top;
-		_left = Centrador.CentrarElemento(width, anchoPlate);
+		_left = Centrador.CentrarElemento(tamPlatex, anchoPlate);
 		_escala = escala;
 		_letraGrande = letraGrande;
 		_letraPequena = letraPequena;
