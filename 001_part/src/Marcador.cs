@@ -75,7 +75,7 @@ public class Marcador : MonoBehaviour{
 
 		// Digit top offset is about 10% of the board height: 68 × 0.1009 ≈ 6.86, truncated to 6
 		// px.
-		double numTop =height*0.10090909153223038f;
+		double numTop =height*0.10090909f;
 
 		double numLeftTres=0.32f*width;
 		double numLeftCuatro=0.40f*width;

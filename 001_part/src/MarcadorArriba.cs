@@ -83,7 +83,7 @@ public class MarcadorArriba : MonoBehaviour{
 		this.top = (int)(Screen.height *  0.072f);
 		
 		// Digit top is about 20% of the board height: 81.6 × 0.2009 ≈ 16.4, truncated to 16 px.
-		double numTop = height * 0.2009090930223465f;
+		double numTop = height * 0.2009091f;
 		// Digits start at 33%, 39%, 45%, 51% and 57% of the board width, 6% apart. With a width of
 		// 490.8 the first starts at 161 px.
 		double numLeftTres = 0.33f * width;

@@ -71,7 +71,7 @@ public class MarcadorFinal
         top = (int)(Screen.height * 0.15f);
         // Digit x positions step by 10% of the panel width. At escala 1 the panel is 409 wide,
         // giving x values 106, 147, 188, 229 and 269, with y at 6.
-        double y_resizeN = tam_y * 0.1009090915f;
+        double y_resizeN = tam_y * 0.10090909f;
         double x1_resizeN = tam_x * 0.26f;
         double x2_resizeN = tam_x * 0.36f;
         double x3_resizeN = tam_x * 0.46f;

@@ -82,7 +82,7 @@ public class MarcadorMedio : MonoBehaviour
         top = (int)(Screen.height * 0.5f);
         // Digits start at 33% of the panel width and step 6%. At escala 1 this gives x 134, 159,
         // 184, 208 and 233, with y at 13.
-        double y_resizeN = tam_y * 0.2009090915f;
+        double y_resizeN = tam_y * 0.2009091f;
         double x1_resizeN = tam_x * 0.33f;
         double x2_resizeN = tam_x * 0.39f;
         double x3_resizeN = tam_x * 0.45f;
